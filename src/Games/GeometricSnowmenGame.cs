@@ -8,7 +8,6 @@ using SelbeRio.Events;
 using SelbeRio.GameUtil;
 using SelbeRio.Sound;
 using SelbeRio.Visual;
-using UI;
 using UnityEngine;
 
 namespace Games

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using SelbeRio.Common;
 using SelbeRio.Events;
-using SelbeRio.Math;
 using SelbeRio.Sound;
 using SelbeRio.Visual;
 using SelbeRio.GameUtil;

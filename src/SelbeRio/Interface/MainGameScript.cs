@@ -31,6 +31,7 @@ namespace SelbeRio.Interface
             // Set before the scene name is parsed, so repeat calls stay blocked even if parsing
             // throws.
             gameIsDead = true;
+            DebugUtils.DebugBuildGameEndState.lastState = state;
 
             // The scene name must hold "game" followed only by digits. For example, "cap2game3"
             // becomes "2game3" and then 3. Without "game", the [1] index throws.

@@ -51,6 +51,7 @@ namespace SelbeRio.Common.Logging
 
         private bool CanSend;
 
+        [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
         public static void Init()
         {
             if (_Instance == null)
@@ -115,6 +116,7 @@ namespace SelbeRio.Common.Logging
             {
                 UUID = PlayerPrefs.GetString("OnlineLogger").Split(',')[1];
             }
+            ProductID = ProductConfig.getInstance().PRODUCT_ID;
 
             // This marker file in the application data folder skips the server check and the quit
             // hook. Log still queues entries, but they are never sent.

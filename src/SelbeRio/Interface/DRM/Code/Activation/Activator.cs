@@ -1,4 +1,3 @@
-using IxreTor.Json;
 using SelbeRio.Common;
 using SelbeRio.Common.Logging;
 using SelbeRio.Data;

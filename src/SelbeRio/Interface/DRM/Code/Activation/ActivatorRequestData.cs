@@ -4,7 +4,6 @@ using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
-using IxreTor.Json;
 using SelbeRio.Data;
 using SelbeRio.Interface.DRM.Code.IDProviders;
 

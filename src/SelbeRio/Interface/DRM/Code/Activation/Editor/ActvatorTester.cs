@@ -1,4 +1,3 @@
-using SelbeRio.Interface.DRM.Code.Activation.Online;
 using SelbeRio.Interface.DRM.Code.IDProviders;
 using UnityEngine;
 using UnityEngine.UI;

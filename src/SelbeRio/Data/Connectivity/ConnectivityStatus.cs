@@ -1,0 +1,10 @@
+namespace SelbeRio.Data.Connectivity
+{
+    public enum ConnectivityStatus
+    {
+        UNCHECKED,
+        CHECKING,
+        CONNECTED,
+        NOT_CONNECTED
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace SelbeRio.Events
+{
+    public static class GameObjectExtensions
+    {
+        public static T GetOrAddComponent<T>(this GameObject go) where T : Component
+        {
+            T component = go.GetComponent<T>();
+            if (component == null)
+            {
+                component = go.AddComponent<T>();
+            }
+            return component;
+        }
+    }
+}

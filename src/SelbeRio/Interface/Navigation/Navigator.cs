@@ -1,0 +1,83 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using SelbeRio.Interface.Standalone;
+
+namespace SelbeRio.Interface.Navigation
+{
+    /// <summary>
+    /// Loads scenes and keeps track of the current and the pending one; lives on its own
+    /// DontDestroyOnLoad object. Its first creation also starts the version check.
+    /// </summary>
+    public class Navigator : MonoBehaviour
+    {
+        private static Navigator instance;
+
+        public string currentScene = "";
+        public string sceneToLoad = "";
+        public bool isLoading;
+
+        private GameObject loadingScreen;
+
+        public static Navigator getInstance()
+        {
+            if (instance == null)
+            {
+                GameObject go = new GameObject("Navigator");
+                DontDestroyOnLoad(go);
+                instance = go.AddComponent<Navigator>();
+                instance.currentScene = SceneManager.GetActiveScene().name;
+                VersionCheck.updateURL = ProductConfig.getInstance().UPDATE_URL;
+                new VersionCheck(new System.Version(Application.version), ProductConfig.getInstance().VERSION_FILE_NAME, instance);
+            }
+            return instance;
+        }
+
+        private void OnEnable()
+        {
+            SceneManager.sceneLoaded += SceneLoaded;
+        }
+
+        private void OnDisable()
+        {
+            SceneManager.sceneLoaded -= SceneLoaded;
+        }
+
+        public void LoadLevel(string sceneName)
+        {
+            sceneToLoad = sceneName;
+            isLoading = true;
+            SceneManager.LoadScene(sceneName);
+        }
+
+        /// <summary>
+        /// Shows the loading caption of LoadingScreenTextConfig until the next scene is in.
+        /// showText false shows the screen without its caption.
+        /// </summary>
+        public void ShowLoadingScreenTillNextScene(bool showText)
+        {
+            if (loadingScreen != null)
+            {
+                return;
+            }
+            LoadingScreenTextConfig config = LoadingScreenTextConfig.GetConfig();
+            loadingScreen = new GameObject("LoadingScreen");
+            DontDestroyOnLoad(loadingScreen);
+            loadingScreen.transform.position = config.Position;
+            TextMeshPro caption = loadingScreen.AddComponent<TextMeshPro>();
+            caption.text = showText ? config.Text : "";
+            caption.fontSize = config.FontSize;
+            caption.color = config.TextColor;
+            caption.alignment = config.GetAlignment();
+            caption.sortingOrder = config.SortingOrder;
+        }
+
+        private void SceneLoaded(Scene scene, LoadSceneMode mode)
+        {
+            currentScene = scene.name;
+            sceneToLoad = "";
+            isLoading = false;
+            Destroy(loadingScreen);
+        }
+    }
+}

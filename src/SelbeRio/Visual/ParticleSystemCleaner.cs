@@ -1,0 +1,30 @@
+using UnityEngine;
+
+namespace SelbeRio.Visual
+{
+    /// <summary>
+    /// Once none of its particle systems is alive, says so and removes its object.
+    /// </summary>
+    public class ParticleSystemCleaner : ParticleSystemEvent
+    {
+        private bool done;
+
+        private void Update()
+        {
+            if (done)
+            {
+                return;
+            }
+            foreach (ParticleSystem system in GetComponentsInChildren<ParticleSystem>(true))
+            {
+                if (system.IsAlive())
+                {
+                    return;
+                }
+            }
+            done = true;
+            dispatchParticleSystemDone();
+            Destroy(gameObject);
+        }
+    }
+}

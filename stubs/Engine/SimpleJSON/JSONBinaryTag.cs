@@ -1,0 +1,14 @@
+// Stand-in for SimpleJSON's JSONBinaryTag: the type byte written before each node by Serialize.
+namespace SimpleJSON
+{
+    public enum JSONBinaryTag
+    {
+        Array = 1,
+        Class = 2,
+        Value = 3,
+        IntValue = 4,
+        DoubleValue = 5,
+        BoolValue = 6,
+        FloatValue = 7
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for UnityEngine.AudioClip: a named clip with its sample count, channels, frequency and length.
+namespace UnityEngine
+{
+    public sealed class AudioClip : Object
+    {
+        private AudioClip()
+        {
+        }
+
+        public float length
+        {
+            get { return frequency > 0 ? (float)samples / frequency : 0f; }
+        }
+
+        public int samples { get; private set; }
+
+        public int channels { get; private set; }
+
+        public int frequency { get; private set; }
+
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            AudioClip clip = new AudioClip();
+            clip.name = name;
+            clip.samples = lengthSamples;
+            clip.channels = channels;
+            clip.frequency = frequency;
+            return clip;
+        }
+    }
+}

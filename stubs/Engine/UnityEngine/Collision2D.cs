@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.Collision2D: the other collider of a collision.
+namespace UnityEngine
+{
+    public class Collision2D
+    {
+        internal Collision2D(Collider2D collider, Collider2D otherCollider)
+        {
+            this.collider = collider;
+            this.otherCollider = otherCollider;
+        }
+
+        public Collider2D collider { get; }
+        public Collider2D otherCollider { get; }
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+        public Rigidbody2D rigidbody => collider.attachedRigidbody;
+    }
+}

@@ -1,0 +1,39 @@
+// Stand-in for Unity's main-thread SynchronizationContext: async continuations run in the frame loop (engine-internal).
+using System.Collections.Concurrent;
+using System.Threading;
+
+namespace UnityEngine
+{
+    internal sealed class EngineSynchronizationContext : SynchronizationContext
+    {
+        private readonly ConcurrentQueue<(SendOrPostCallback callback, object state)> queue = new ConcurrentQueue<(SendOrPostCallback, object)>();
+
+        public override void Post(SendOrPostCallback d, object state) => queue.Enqueue((d, state));
+
+        public override void Send(SendOrPostCallback d, object state) => d(state);
+
+        public override SynchronizationContext CreateCopy() => this;
+
+        internal void Drain()
+        {
+            for (int n = queue.Count; n > 0 && queue.TryDequeue(out var item); n--)
+            {
+                try
+                {
+                    item.callback(item.state);
+                }
+                catch (System.Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
+        }
+
+        internal void Clear()
+        {
+            while (queue.TryDequeue(out _))
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,73 @@
+// Stand-in for MonoBehaviour.Invoke/InvokeRepeating scheduling (engine-internal).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal sealed class Invocation
+    {
+        internal static readonly List<Invocation> pending = new List<Invocation>();
+
+        private MonoBehaviour owner;
+        private string name;
+        private MethodInfo method;
+        private float due;
+        private float repeat;
+        private int frame;
+        private bool cancelled;
+
+        internal static void Add(MonoBehaviour owner, string methodName, float time, float repeatRate)
+        {
+            MethodInfo method = null;
+            for (Type t = owner.GetType(); t != null && method == null; t = t.BaseType)
+            {
+                method = t.GetMethod(methodName, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            }
+            if (method == null)
+            {
+                Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + methodName + " couldn't be called.");
+                return;
+            }
+            pending.Add(new Invocation { owner = owner, name = methodName, method = method, due = Time.time + time, repeat = repeatRate, frame = Time.frameCount });
+        }
+
+        internal static void Cancel(MonoBehaviour owner, string methodName)
+        {
+            foreach (Invocation inv in pending)
+            {
+                if (inv.owner == (object)owner && (methodName == null || inv.name == methodName))
+                {
+                    inv.cancelled = true;
+                }
+            }
+        }
+
+        internal static bool IsPending(MonoBehaviour owner, string methodName) => pending.Exists(inv => !inv.cancelled && inv.owner == (object)owner && inv.name == methodName);
+
+        internal static void RunAll()
+        {
+            foreach (Invocation inv in pending.ToArray())
+            {
+                if (Object.IsNull(inv.owner))
+                {
+                    inv.cancelled = true;
+                }
+                if (inv.cancelled || Time.frameCount <= inv.frame || Time.time + 1e-4f < inv.due)
+                {
+                    continue;
+                }
+                if (inv.repeat > 0f)
+                {
+                    inv.due += inv.repeat;
+                }
+                else
+                {
+                    inv.cancelled = true;
+                }
+                Messages.Call(inv.owner, inv.method, null);
+            }
+            pending.RemoveAll(inv => inv.cancelled);
+        }
+    }
+}

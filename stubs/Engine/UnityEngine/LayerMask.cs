@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.LayerMask: layer bit mask value.
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+        public int value { get; set; }
+
+        public static implicit operator int(LayerMask mask) => mask.value;
+
+        public static implicit operator LayerMask(int intVal) => new LayerMask { value = intVal };
+    }
+}

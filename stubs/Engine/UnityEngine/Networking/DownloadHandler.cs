@@ -1,0 +1,29 @@
+// Stand-in for UnityEngine.Networking.DownloadHandler: holds the received response body.
+using System.Text;
+
+namespace UnityEngine.Networking
+{
+    public class DownloadHandler
+    {
+        private volatile byte[] received;
+
+        internal DownloadHandler()
+        {
+        }
+
+        public byte[] data
+        {
+            get { return received; }
+        }
+
+        public string text
+        {
+            get { return received == null ? "" : Encoding.UTF8.GetString(received); }
+        }
+
+        internal void Receive(byte[] bytes)
+        {
+            received = bytes;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for UnityEngine.SceneManagement.Scene: a loaded scene's name.
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        internal Scene(string name)
+        {
+            this.name = name;
+        }
+
+        public string name { get; }
+
+        public bool isLoaded => name == Runtime.activeScene;
+
+        public bool IsValid() => !string.IsNullOrEmpty(name);
+    }
+}

@@ -1,0 +1,30 @@
+// Stand-in for the engine's scene file of c1cap2_2: a food shown above two sets of teeth, the child picks the teeth it goes with.
+using Games;
+using SelbeRio.Visual;
+using UnityEngine;
+using static Player.SceneKit;
+
+namespace Player
+{
+    public static class GoodTeethGameScene
+    {
+        [Scene("c1cap2_2")]
+        static void Build()
+        {
+            MainCamera();
+            Transform prefabs = Prefabs();
+            GameObject foods = Obj("Foods", prefabs, 0, 2);
+            Sequence("Good", foods.transform, 0, 0, 1, "apple", "carrot", "milk", "fish");
+            Sequence("Bad", foods.transform, 0, 0, 1, "candy", "cake", "soda", "chips");
+            GameObject goodTeeth = Obj("GoodTeeth", null, -4, -2);
+            Sprite("GoodTeethSprite", goodTeeth.transform, 0, 0, 1);
+            GameObject badTeeth = Obj("BadTeeth", null, 4, -2);
+            Sprite("BadTeethSprite", badTeeth.transform, 0, 0, 1);
+            Add<GoodTeethGame>(Obj("GoodTeethGame"),
+                ("_goodFXClip", Clip("good")), ("_badFXClip", Clip("bad")),
+                ("_goodEffect", Effect("GoodEffect", prefabs)), ("_badEffect", Effect("BadEffect", prefabs)),
+                ("_goodTeeth", goodTeeth), ("_badTeeth", badTeeth),
+                ("_objectSequence", foods.AddComponent<ObjectSequence>()), ("_toAsk", 4));
+        }
+    }
+}

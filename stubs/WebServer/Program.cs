@@ -1,0 +1,20 @@
+// Stand-in for the publisher's servers: `dotnet run --project stubs/WebServer -- PORT [LOGFILE]` serves until killed.
+using System;
+using System.Threading;
+
+namespace WebServer
+{
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            int port = args.Length > 0 ? int.Parse(args[0]) : 8090;
+            string log = args.Length > 1 ? args[1] : Environment.GetEnvironmentVariable("WEBSERVER_LOG");
+            using (Server server = Server.Start(port, null, log))
+            {
+                Console.WriteLine("Serving " + server.Url);
+                Thread.Sleep(Timeout.Infinite);
+            }
+        }
+    }
+}
