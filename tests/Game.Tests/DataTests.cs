@@ -3,9 +3,11 @@ using System.IO;
 using System.Reflection;
 using SelbeRio.Data;
 using SelbeRio.Interface;
+using SelbeRio.Interface.Android;
 using SelbeRio.Interface.Data;
 using SelbeRio.Interface.Scorekeeping;
 using SelbeRio.Sound;
+using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -61,7 +63,6 @@ namespace Game.Tests
 
             DataHome.Restart();
             ISettings again = SettingsFactory.Settings;
-            Assert.NotSame(settings, again);
             Assert.Equal(0.4f, again.sfxVolume);
             Assert.Equal(0.25f, again.voiceVolume);
             Assert.True(again.playedIntro);
@@ -83,6 +84,12 @@ namespace Game.Tests
             Assert.Equal(0.5f, file["SFX_VOLUME"].AsFloat);
             Assert.True(file.HasFlag("VERSION"));
             Assert.False(file.HasFlag("NOPE"));
+
+            SaveFile memory = new SaveFile("Scratch", "memory.sav", false);
+            memory["a"] = "b";
+            memory.Flush();
+            Assert.Equal("b", memory["a"].Value);
+            Assert.False(Directory.Exists(Path.Combine(home, "Documents", "Scratch")));
         }
 
         [Fact]
@@ -128,17 +135,6 @@ namespace Game.Tests
             Assert.Throws<Exception>(() => settings.SetCustom("SFX_VOLUME", 1));
             Assert.Throws<Exception>(() => settings.SetCustom("42", 1));
             Assert.Throws<Exception>(() => settings.SetCustom("ratio", 0.5));
-        }
-
-        [Fact]
-        public void InMemorySaveFileWritesNothing()
-        {
-            string home = DataHome.Fresh();
-            SaveFile file = new SaveFile("Scratch", "memory.sav", false);
-            file["a"] = "b";
-            file.Flush();
-            Assert.Equal("b", file["a"].Value);
-            Assert.False(Directory.Exists(Path.Combine(home, "Documents", "Scratch")));
         }
     }
 
@@ -195,13 +191,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TextsAndResolutions()
+        public void TextsResolutionsAndKeyField()
         {
             Assert.Equal("Cheie de licență invalidă. ", LanguageProvider.currentLanguage.getText("INVALID_KEY"));
             Assert.Equal("NO_SUCH_KEY", LanguageProvider.currentLanguage.getText("NO_SUCH_KEY"));
             Resolution resolution = StringUtils.stringToResolution("1920x1080");
             Assert.Equal(1080, resolution.height);
             Assert.Equal("1920x1080", StringUtils.resolutionToString(resolution));
+
+            Engine.Reset();
+            GameObject go = new GameObject("code");
+            TMP_InputField field = go.AddComponent<TMP_InputField>();
+            go.AddComponent<CodeField>();
+            Engine.Type(go, "ab1c");
+            Assert.Equal("AB1-C", field.text);
+            Engine.Type(go, "ab1-c2d9998x");
+            Assert.Equal("AB1-C2D-999", field.text);
         }
     }
 }

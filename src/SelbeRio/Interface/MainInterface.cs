@@ -87,7 +87,7 @@ namespace SelbeRio.Interface
             {
                 SoundManager.getInstance().getLayerByName("SFX").Volume = settings.sfxVolume;
             }
-            if(type == SettingsType.BACKGROUND_VOLUME)
+            if(type == SettingsType.VOICE_VOLUME)
             {
                 SoundManager.getInstance().getLayerByName("VOICE").Volume = settings.voiceVolume;
             }

@@ -103,9 +103,10 @@ namespace SelbeRio.Sound
         }
 
         /// <summary>
-        /// Raises SoundComplete for the sounds that ended by themselves.
+        /// Raises SoundComplete for the sounds that ended by themselves, after the frame's Updates so that
+        /// objects a handler destroys are gone before the mouse is read again.
         /// </summary>
-        private void Update()
+        private void LateUpdate()
         {
             foreach (SoundLayer layer in layers.ToArray())
             {

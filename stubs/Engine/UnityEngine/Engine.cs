@@ -51,6 +51,10 @@ namespace UnityEngine
             for (int i = 0; i < frames && !QuitRequested; i++)
             {
                 Runtime.Step();
+                if (Environment.TickCount64 - LastAsyncActivity < 1000)
+                {
+                    Thread.Sleep(16);
+                }
             }
         }
 
@@ -136,7 +140,11 @@ namespace UnityEngine
             Screen.Reset();
             Application.ClearQuitting();
             SceneManagement.SceneManager.ClearHandlers();
+            DG.Tweening.TweenRunner.Clear();
         }
+
+        /// <summary>Real time of the last web request or async continuation: while they run, Run keeps pace with real time.</summary>
+        internal static long LastAsyncActivity;
 
         internal static void MoveMouseTo(Vector3 worldPoint)
         {

@@ -8,7 +8,11 @@ namespace UnityEngine
     {
         private readonly ConcurrentQueue<(SendOrPostCallback callback, object state)> queue = new ConcurrentQueue<(SendOrPostCallback, object)>();
 
-        public override void Post(SendOrPostCallback d, object state) => queue.Enqueue((d, state));
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            Engine.LastAsyncActivity = System.Environment.TickCount64;
+            queue.Enqueue((d, state));
+        }
 
         public override void Send(SendOrPostCallback d, object state) => d(state);
 

@@ -5,12 +5,12 @@ using SelbeRio.Visual;
 using UnityEngine;
 using static Player.SceneKit;
 
-namespace Player
+namespace Player.Scenes
 {
     public static class BrownieGiftCollectGameScene
     {
         [Scene("c1cap2_6")]
-        static void Build()
+        private static void Build()
         {
             MainCamera().gameObject.AddComponent<EDUCam>();
             Transform prefabs = Prefabs();
@@ -33,13 +33,13 @@ namespace Player
             GameObject fill = Sprite("ProgressBarFill", Obj("ProgressBar", null, -2, 4.6f).transform, 0, 0, 5, false);
             fill.transform.localScale = new Vector3(0, 1, 1);
             Add<BrownieGiftCollectGame>(Obj("BrownieGiftCollectGame"),
-                ("_goodFXClip", Clip("good")), ("_goodEffect", Effect("GoodEffect", prefabs)),
+                ("_goodFXClip", Clip("bine")), ("_goodEffect", Effect("EfectBine", prefabs)),
                 ("_brownieController", controller), ("elfTransform", Sprite("Elf", null, 12, 0, 3, false).transform),
                 ("giftPrefab", gift.AddComponent<ObjectSequence>()), ("finalGifts", finalGifts), ("_toCollect", 3),
                 ("progressBarFill", fill.transform));
         }
 
-        static GameObject Trigger(GameObject go, string tag)
+        private static GameObject Trigger(GameObject go, string tag)
         {
             go.tag = tag;
             go.GetComponent<BoxCollider2D>().isTrigger = true;

@@ -1,4 +1,4 @@
-// Stand-in for the engine's scene file of c1cap1_4: nine roads (a start tile and three shape tiles each) and three spots for the offered tiles.
+// Stand-in for the engine's scene file of c1cap1_4: nine roads (a start tile and three shape tiles each) and three spots, one above the other, for the offered tiles.
 using Games;
 using SelbeRio.Visual;
 using UnityEngine;
@@ -16,7 +16,7 @@ namespace Player.Scenes
             GameObject[] roads = new GameObject[9];
             for (int r = 0; r < roads.Length; r++)
             {
-                roads[r] = Obj("Drum" + r, prefabs, 0, 2);
+                roads[r] = Obj("Drum" + r, prefabs, 0, 3);
                 for (int e = 0; e < 4; e++)
                 {
                     ObjectSequence tile = Obj(e == 0 ? "start" : "dala" + e, roads[r].transform, -4.5f + 3 * e, 0).AddComponent<ObjectSequence>();
@@ -25,7 +25,7 @@ namespace Player.Scenes
                     tile.setCurrentChildIndex((e + r) % 3);
                 }
             }
-            Transform[] spots = { Obj("Loc0", null, -4, -3).transform, Obj("Loc1", null, 0, -3).transform, Obj("Loc2", null, 4, -3).transform };
+            Transform[] spots = { Obj("Loc0", null, 0, 0.5f).transform, Obj("Loc1", null, 0, -1.5f).transform, Obj("Loc2", null, 0, -3.5f).transform };
             Add<CastlePuzzleGame>(Obj("CastlePuzzleGame"), ("_goodFXClip", Clip("bine")), ("_badFXClip", Clip("gresit")),
                 ("_goodEffect", Effect("EfectBine", prefabs)), ("_badEffect", Effect("EfectGresit", prefabs)), ("_elements", spots), ("_roads", roads));
         }

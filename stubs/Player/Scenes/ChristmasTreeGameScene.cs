@@ -4,12 +4,12 @@ using SelbeRio.Visual;
 using UnityEngine;
 using static Player.SceneKit;
 
-namespace Player
+namespace Player.Scenes
 {
     public static class ChristmasTreeGameScene
     {
         [Scene("c1cap2_5")]
-        static void Build()
+        private static void Build()
         {
             MainCamera();
             Transform prefabs = Prefabs();
@@ -29,8 +29,8 @@ namespace Player
                 containers[s].gameObject.SetActive(false);
             }
             Add<ChristmasTreeGame>(Obj("ChristmasTreeGame"),
-                ("_bellsClip", Clip("bells")), ("_goodFXClip", Clip("good")),
-                ("_fullEffect", Effect("FullEffect", prefabs)), ("_goodEffect", Effect("GoodEffect", prefabs)),
+                ("_bellsClip", Clip("bells")), ("_goodFXClip", Clip("bine")),
+                ("_fullEffect", Effect("EfectFinal", prefabs)), ("_goodEffect", Effect("EfectBine", prefabs)),
                 ("_plasmaTreeTransform", tree), ("_treeSets", treeSets), ("_decorationsContainers", containers),
                 ("_decorationsOverlays", Blanks("overlay", 3)));
         }

@@ -3,12 +3,12 @@ using Games;
 using UnityEngine;
 using static Player.SceneKit;
 
-namespace Player
+namespace Player.Scenes
 {
     public static class DressBubuGameScene
     {
         [Scene("c1cap2_3")]
-        static void Build()
+        private static void Build()
         {
             MainCamera();
             Transform prefabs = Prefabs();
@@ -33,8 +33,8 @@ namespace Player
             Add<DressBubuGame>(Obj("DressBubuGame"),
                 ("_stuffAudioClips", Clips("caciula verde", "caciula rosie", "esarfa mov", "esarfa albastra", "manusi albastre",
                     "manusi galbene", "cizme maro", "cizme rosii", "geaca mov", "geaca verde", "pantaloni gri", "pantaloni galbeni")),
-                ("_goodFXClip", Clip("good")), ("_badFXClip", Clip("bad")),
-                ("_goodEffect", Effect("GoodEffect", prefabs)), ("_badEffect", Effect("BadEffect", prefabs)),
+                ("_goodFXClip", Clip("bine")), ("_badFXClip", Clip("gresit")),
+                ("_goodEffect", Effect("EfectBine", prefabs)), ("_badEffect", Effect("EfectGresit", prefabs)),
                 ("_replaySoundButton", Sprite("ReplaySound", null, 7, 4, 5)),
                 ("_bubuClothes", worn), ("_dressPartsHolders", parts));
         }

@@ -3,39 +3,39 @@ using Games;
 using UnityEngine;
 using static Player.SceneKit;
 
-namespace Player
+namespace Player.Scenes
 {
     public static class GeometricSnowmenGameScene
     {
         [Scene("c1cap2_4")]
-        static void Build()
+        private static void Build()
         {
             MainCamera();
             Transform prefabs = Prefabs();
             GameObject circleShape = Sprite("circleShape", null, 6, -3, 3, false);
             circleShape.AddComponent<CircleCollider2D>();
             Add<GeometricSnowmenGame>(Obj("GeometricSnowmenGame"),
-                ("_goodFXClip", Clip("good")), ("_badFXClip", Clip("bad")),
+                ("_goodFXClip", Clip("bine")), ("_badFXClip", Clip("gresit")),
                 ("_shapesHeadSprites", Blanks("head", 2)),
                 ("_leftSnowmanClothes", Hidden(Sprite("leftHat", null, -3, 3, 2, false), Sprite("leftScarf", null, -3, 1.5f, 2, false))),
                 ("_rightSnowmanClothes", Hidden(Sprite("rightHat", null, 3, 3, 2, false), Sprite("rightScarf", null, 3, 1.5f, 2, false))),
                 ("_blinkSquares", Renderers(Sprite("blinkSquareBottom", null, 3, 0, 1, false), Sprite("blinkSquareTop", null, 3, 2, 1, false))),
                 ("_blinkCircles", Renderers(Sprite("blinkCircleTop", null, -3, 2, 1, false), Sprite("blinkCircleBottom", null, -3, 0, 1, false))),
-                ("_goodEffect", Effect("GoodEffect", prefabs)), ("_fullEffect", Effect("FullEffect", prefabs)),
-                ("_badEffect", Effect("BadEffect", prefabs)),
+                ("_goodEffect", Effect("EfectBine", prefabs)), ("_fullEffect", Effect("EfectFinal", prefabs)),
+                ("_badEffect", Effect("EfectGresit", prefabs)),
                 ("_clickableShapes", new[] { Sprite("squareShape", null, 4, -3, 3), circleShape }),
                 ("_squares", new[] { Sprite("square", null, 3, 0, 2, false), Sprite("square", null, 3, 2, 2, false) }),
                 ("_circles", new[] { Sprite("circle", null, -3, 2, 2, false), Sprite("circle", null, -3, 0, 2, false) }));
         }
 
-        static GameObject[] Hidden(params GameObject[] objects)
+        private static GameObject[] Hidden(params GameObject[] objects)
         {
             foreach (GameObject go in objects)
                 go.SetActive(false);
             return objects;
         }
 
-        static SpriteRenderer[] Renderers(params GameObject[] objects)
+        private static SpriteRenderer[] Renderers(params GameObject[] objects)
         {
             return System.Array.ConvertAll(objects, go => go.GetComponent<SpriteRenderer>());
         }

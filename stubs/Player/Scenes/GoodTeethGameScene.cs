@@ -4,12 +4,12 @@ using SelbeRio.Visual;
 using UnityEngine;
 using static Player.SceneKit;
 
-namespace Player
+namespace Player.Scenes
 {
     public static class GoodTeethGameScene
     {
         [Scene("c1cap2_2")]
-        static void Build()
+        private static void Build()
         {
             MainCamera();
             Transform prefabs = Prefabs();
@@ -21,8 +21,8 @@ namespace Player
             GameObject badTeeth = Obj("BadTeeth", null, 4, -2);
             Sprite("BadTeethSprite", badTeeth.transform, 0, 0, 1);
             Add<GoodTeethGame>(Obj("GoodTeethGame"),
-                ("_goodFXClip", Clip("good")), ("_badFXClip", Clip("bad")),
-                ("_goodEffect", Effect("GoodEffect", prefabs)), ("_badEffect", Effect("BadEffect", prefabs)),
+                ("_goodFXClip", Clip("bine")), ("_badFXClip", Clip("gresit")),
+                ("_goodEffect", Effect("EfectBine", prefabs)), ("_badEffect", Effect("EfectGresit", prefabs)),
                 ("_goodTeeth", goodTeeth), ("_badTeeth", badTeeth),
                 ("_objectSequence", foods.AddComponent<ObjectSequence>()), ("_toAsk", 4));
         }

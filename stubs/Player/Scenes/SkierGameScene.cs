@@ -4,12 +4,12 @@ using SelbeRio.Visual;
 using UnityEngine;
 using static Player.SceneKit;
 
-namespace Player
+namespace Player.Scenes
 {
     public static class SkierGameScene
     {
         [Scene("c1cap2_7")]
-        static void Build()
+        private static void Build()
         {
             Camera camera = MainCamera();
             Transform prefabs = Prefabs();
@@ -31,8 +31,8 @@ namespace Player
                 ("_snowEffect", Obj("SnowEffect", skier.transform)), ("_skierSequence", poses), ("groundCheck", skier.transform),
                 ("rb", body), ("mainCameraPos", camera.transform), ("progressBarFill", fill.transform));
             Add<SkierGame>(Obj("SkierGame"),
-                ("_goodFXClip", Clip("good")), ("_badFXClip", Clip("bad")), ("_jumpFXClip", Clip("jump")), ("_skiingFXClip", Clip("skiing", 2)),
-                ("_goodEffect", Effect("GoodEffect", prefabs)), ("_badEffect", Effect("BadEffect", prefabs)),
+                ("_goodFXClip", Clip("bine")), ("_badFXClip", Clip("gresit")), ("_jumpFXClip", Clip("jump")), ("_skiingFXClip", Clip("skiing", 2)),
+                ("_goodEffect", Effect("EfectBine", prefabs)), ("_badEffect", Effect("EfectGresit", prefabs)),
                 ("_snowEffects", new[] { Obj("Snow1", null, 0, 3), Obj("Snow2", null, 20, 3) }),
                 ("_skierController", controller), ("_flag", Sprite("Flag", null, 12, -2, 1, false).transform));
         }

@@ -4,12 +4,12 @@ using SelbeRio.Visual;
 using UnityEngine;
 using static Player.SceneKit;
 
-namespace Player
+namespace Player.Scenes
 {
     public static class TablePiecesGameScene
     {
         [Scene("c1cap2_1")]
-        static void Build()
+        private static void Build()
         {
             MainCamera();
             Transform prefabs = Prefabs();
@@ -28,9 +28,9 @@ namespace Player
             Add<TablePiecesGame>(Obj("TablePiecesGame"),
                 ("_objAudioClips", Clips("farfuria mica", "farfurie mare", "lingura mica", "lingura mare", "cutitul mic",
                     "cutitul mare", "furculita mica", "furculita mare", "ceasca mica", "ceasca mare")),
-                ("_goodFXClip", Clip("good")), ("_badFXClip", Clip("bad")),
-                ("_goodEffect", Effect("GoodEffect", prefabs)), ("_fullEffect", Effect("FullEffect", prefabs)),
-                ("_badEffect", Effect("BadEffect", prefabs)), ("_relistenButton", Sprite("Relisten", null, 7, 4, 5)),
+                ("_goodFXClip", Clip("bine")), ("_badFXClip", Clip("gresit")),
+                ("_goodEffect", Effect("EfectBine", prefabs)), ("_fullEffect", Effect("EfectFinal", prefabs)),
+                ("_badEffect", Effect("EfectGresit", prefabs)), ("_relistenButton", Sprite("Relisten", null, 7, 4, 5)),
                 ("_allTableObjects", tableObjects),
                 ("_plateSpawnTransforms", new[] { Obj("PlateSpawn1", null, -3, -2).transform, Obj("PlateSpawn2", null, 3, -2).transform }),
                 ("_plateSequence", plates.AddComponent<ObjectSequence>()));

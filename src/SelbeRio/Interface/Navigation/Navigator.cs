@@ -18,6 +18,7 @@ namespace SelbeRio.Interface.Navigation
         public bool isLoading;
 
         private GameObject loadingScreen;
+        private int requestFrame = -1;
 
         public static Navigator getInstance()
         {
@@ -47,6 +48,7 @@ namespace SelbeRio.Interface.Navigation
         {
             sceneToLoad = sceneName;
             isLoading = true;
+            requestFrame = Time.frameCount;
             SceneManager.LoadScene(sceneName);
         }
 
@@ -60,6 +62,7 @@ namespace SelbeRio.Interface.Navigation
             {
                 return;
             }
+            requestFrame = Time.frameCount;
             LoadingScreenTextConfig config = LoadingScreenTextConfig.GetConfig();
             loadingScreen = new GameObject("LoadingScreen");
             DontDestroyOnLoad(loadingScreen);
@@ -72,9 +75,17 @@ namespace SelbeRio.Interface.Navigation
             caption.sortingOrder = config.SortingOrder;
         }
 
+        /// <summary>
+        /// A scene that reports in the frame of a request (asked from an Awake of that scene) is not
+        /// the next one.
+        /// </summary>
         private void SceneLoaded(Scene scene, LoadSceneMode mode)
         {
             currentScene = scene.name;
+            if (Time.frameCount == requestFrame)
+            {
+                return;
+            }
             sceneToLoad = "";
             isLoading = false;
             Destroy(loadingScreen);

@@ -75,6 +75,7 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             var operation = new UnityWebRequestAsyncOperation(this);
+            Engine.LastAsyncActivity = Environment.TickCount64;
             Task.Run(Run);
             return operation;
         }
