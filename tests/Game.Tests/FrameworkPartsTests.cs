@@ -41,10 +41,8 @@ namespace Game.Tests
             return text.ToString();
         }
 
-        private static void SetStatic(Type type, string field, object value)
-        {
+        private static void SetStatic(Type type, string field, object value) =>
             type.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).SetValue(null, value);
-        }
 
         private static T Make<T>(string name, float x, float y) where T : Component
         {
@@ -53,36 +51,23 @@ namespace Game.Tests
             return go.AddComponent<T>();
         }
 
-        private static void Steps(int frames)
-        {
-            for (int i = 0; i < frames; i++)
-            {
-                Engine.Step();
-            }
-        }
-
         [Fact]
         public void FlappyCharIsKinematicWhileDeadThenJumpsOnClicksAndKeepsItsCourse()
         {
             Engine.Reset();
-            Make<Camera>("Main Camera", 0, 0).tag = "MainCamera";
-            Engine.Find("Main Camera").AddComponent<EDUCam>();
+            Make<Camera>("Main Camera", 0, 0).gameObject.AddComponent<EDUCam>().tag = "MainCamera";
             FlappyChar bird = Make<FlappyChar>("bird", 0, 0);
             bird.forceToAdd = 300;
             Rigidbody2D body = bird.GetComponent<Rigidbody2D>();
             Engine.Click(bird.gameObject);
             Engine.Run(0.5f);
-            Assert.True(body.isKinematic);
-            Assert.Equal(0f, bird.transform.position.y);
-
+            Assert.Equal((true, 0f), (body.isKinematic, bird.transform.position.y));
             bird.Init();
-            Engine.Step();
-            Assert.False(body.isKinematic);
-            Assert.True(body.velocity.y < 0);
+            Engine.Run(2 / 60f);
+            Assert.True(!body.isKinematic && body.velocity.y < 0);
             Engine.Click(bird.gameObject);
-            Steps(3);
-            Assert.True(body.velocity.y > 0);
-            Assert.Equal(bird.speed, body.velocity.x);
+            Engine.Run(3 / 60f);
+            Assert.True(body.velocity.y > 0 && body.velocity.x == bird.speed);
             float x = bird.transform.position.x;
             Engine.Run(1f);
             Assert.Equal(x + bird.speed, bird.transform.position.x, 3);
@@ -92,12 +77,15 @@ namespace Game.Tests
             body.rotation = -90;
             Engine.Step();
             Assert.Equal(-45f, body.rotation);
-
             Make<GameCloseButton>("close", 3, 3).gameObject.AddComponent<BoxCollider2D>();
             body.velocity = Vector2.zero;
             Engine.Click(Engine.Find("close"));
-            Steps(3);
+            Engine.Run(3 / 60f);
             Assert.True(body.velocity.y < 0);
+            UnityEngine.Object.DestroyImmediate(Engine.Find("close").GetComponent<GameCloseButton>());
+            Engine.Click(Engine.Find("close"));
+            Engine.Run(3 / 60f);
+            Assert.True(body.velocity.y > 0);
         }
 
         private static float Hold(KeyCode key, float seconds, Transform t)
@@ -118,19 +106,15 @@ namespace Game.Tests
             rocket.minX = -0.95f;
             rocket.maxX = 0.75f;
             rocket.horizontalSpeed = 5;
-            Assert.Equal(-0.5f, Hold(KeyCode.A, 0.1f, rocket.transform), 4);
-            Assert.Equal(0f, Hold(KeyCode.D, 0.1f, rocket.transform), 4);
-            Assert.Equal(0.7f, Hold(KeyCode.RightArrow, 1f, rocket.transform), 4);
-            Assert.Equal(-0.9f, Hold(KeyCode.LeftArrow, 1f, rocket.transform), 4);
-
+            float[] xs = { Hold(KeyCode.A, 0.1f, rocket.transform), Hold(KeyCode.D, 0.1f, rocket.transform), Hold(KeyCode.RightArrow, 1f, rocket.transform), Hold(KeyCode.LeftArrow, 1f, rocket.transform) };
+            Assert.Equal(new[] { -0.5f, 0f, 0.7f, -0.9f }, xs.Select(v => (float)Math.Round(v, 4)));
             foreach (float start in new[] { 2f, -3f, 10f })
             {
                 body.velocity = new Vector2(0, start);
                 rocket.addJump();
-                Steps(2);
+                Engine.Run(2 / 60f);
                 Assert.Equal(rocket.jumpMaxForce * Time.fixedDeltaTime / body.mass, body.velocity.y, 3);
             }
-
             body.velocity = Vector2.zero;
             rocket.transform.position = Vector3.zero;
             rocket.gameObject.AddComponent<BoxCollider2D>();
@@ -138,10 +122,10 @@ namespace Game.Tests
             rocket.RocketCharTriggered += (r, c) => seen.Add("trigger " + c.name);
             rocket.RocketCharHit += (r, c, col) => seen.Add("hit " + c.name + " " + col.otherCollider.name);
             Make<BoxCollider2D>("coin", 0, 0).isTrigger = true;
-            Steps(2);
+            Engine.Run(2 / 60f);
             UnityEngine.Object.Destroy(Engine.Find("coin"));
             Make<BoxCollider2D>("wall", 0, -0.9f);
-            Steps(2);
+            Engine.Run(2 / 60f);
             Assert.Equal(new[] { "trigger coin", "hit wall rocket" }, seen);
         }
 
@@ -162,12 +146,15 @@ namespace Game.Tests
         public void DuplicateSafeComponentLetsOneDRMRunAtATime()
         {
             DataHome.Fresh();
+            string webRoot = Environment.GetEnvironmentVariable("UNITY_WEB_ROOT");
+            Environment.SetEnvironmentVariable("UNITY_WEB_ROOT", "http://127.0.0.1:9");
             SetStatic(typeof(DuplicateSafeComponent<DRM>), "masterInstanceFound", false);
             SetStatic(typeof(DRM), "LastInitFrame", -1);
             DRM first = null, second = null, third = null;
+            Engine.RegisterScene("DRMParts", () => first = new GameObject("DRM").AddComponent<DRM>());
             string log = Printed(() =>
             {
-                first = new GameObject("DRM").AddComponent<DRM>();
+                Engine.Boot("DRMParts");
                 Engine.Step();
                 second = new GameObject("DRM2").AddComponent<DRM>();
                 Engine.Step();
@@ -176,10 +163,12 @@ namespace Game.Tests
                 third = new GameObject("DRM3").AddComponent<DRM>();
                 Engine.Step();
             });
-            Assert.True(first.enabled && !second.enabled && third.enabled);
+            Assert.True(first == null && !second.enabled && third.enabled);
             Assert.Single(log.Split('\n'), l => l.StartsWith("[error] A DRM has more then 1 instance active."));
             Assert.Contains("[log] Clearing masterInstanceFound for: DRM", log);
+            Assert.Equal(2, log.Split('\n').Count(l => l.StartsWith("[log] CodeDROM Init")));
             Engine.Reset();
+            Environment.SetEnvironmentVariable("UNITY_WEB_ROOT", webRoot);
         }
 
         private static IEnumerator Routine(List<string> log, string name, bool fail)
@@ -224,12 +213,10 @@ namespace Game.Tests
             Assert.Equal("{\"Items\":[3,1,2]}", json);
             Assert.Equal(new[] { 3, 1, 2 }, JsonUtility.FromJson<ArrayWrapper<int>>(json).Items);
             Assert.Equal(new[] { "a", "b" }, JsonUtility.FromJson<ArrayWrapper<string>>("{\"Items\":[\"a\",\"b\"]}").Items);
-
             MultiDimensionalArray<int> cells = new MultiDimensionalArray<int>(3);
             cells[2] = 7;
             Assert.Equal(new object[] { 0, 0, 7 }, cells.Cast<object>());
             Assert.EndsWith("(5)", Assert.Throws<IndexOutOfRangeException>(() => cells[5]).Message);
-
             ArrayUtils.lastOrder = null;
             string[] letters = { "a", "b", "c", "d" };
             Assert.Throws<Exception>(() => ArrayUtils.randomizeSameOrder(ref letters));
@@ -254,17 +241,8 @@ namespace Game.Tests
             Material material = a.GetComponent<Image>().material;
             Assert.Same(material, b.GetComponent<Image>().material);
             Assert.Equal("Sprites/EDUGrayScale", material.shader.name);
-            Assert.Equal(1f, material.GetFloat("_EffectAmount"));
-            a.SetColored();
-            Assert.Equal(0f, material.GetFloat("_EffectAmount"));
-            b.Intensity = 0.4f;
-            Assert.Equal(0.4f, material.GetFloat("_EffectAmount"));
-            a.Intensity = 3f;
-            Assert.Equal(1f, material.GetFloat("_EffectAmount"));
-            a.Intensity = -2f;
-            Assert.Equal(0f, material.GetFloat("_EffectAmount"));
-            a.SetGrayScale();
-            Assert.Equal(1f, material.GetFloat("_EffectAmount"));
+            Action[] changes = { () => { }, a.SetColored, () => b.Intensity = 0.4f, () => a.Intensity = 3f, () => a.Intensity = -2f, a.SetGrayScale };
+            Assert.Equal(new[] { 1f, 0f, 0.4f, 1f, 0f, 1f }, changes.Select(change => { change(); return material.GetFloat("_EffectAmount"); }).ToArray());
             typeof(EDUGrayScaleUI).GetField("intensity", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(b, 0.25f);
             Engine.Step();
             Assert.Equal(0.25f, material.GetFloat("_EffectAmount"));
@@ -286,14 +264,11 @@ namespace Game.Tests
             Assert.Equal(new[] { "LESSON 1 BoxCollider2D", "GAME 1 CircleCollider2D", "LESSON 2 BoxCollider2D", "GAME 2 CircleCollider2D" },
                 els.Take(4).Select(e => e.getElementType() + " " + e.getElementID() + " " + e.GetComponent<Collider2D>().GetType().Name));
             Assert.Null(els[4]);
-
             Element copy = new GameObject("copy").AddComponent<Element>();
             copy.type = CapElementType.LESSON;
             copy.ElementID = 1;
-            Assert.True(els[0].isSameElementMetadata(copy));
-            Assert.False(els[1].isSameElementMetadata(copy));
-            Assert.False(els[2].isSameElementMetadata(copy));
-            Assert.False(els[0].isSameElementMetadata(null));
+            Assert.Equal(new[] { true, false, false, false },
+                new[] { els[0].isSameElementMetadata(copy), els[1].isSameElementMetadata(copy), els[2].isSameElementMetadata(copy), els[0].isSameElementMetadata(null) });
         }
 
         [Fact]
@@ -304,17 +279,14 @@ namespace Game.Tests
             string file = Path.Combine(folder, "loadingScreenTextConfig.json");
             LoadingScreenTextConfig config = LoadingScreenTextConfig.GetConfig();
             Assert.Equal("Vă rugăm să așteptați!\nSe verifică fișierele...", config.Text);
-            Assert.Equal((11, -3.5f, 5), (config.FontSize, config.Position.y, config.SortingOrder));
-            Assert.Equal(TextAlignmentOptions.Center, config.GetAlignment());
-
+            Assert.Equal((11, -3.5f, 5, TextAlignmentOptions.Center), (config.FontSize, config.Position.y, config.SortingOrder, config.GetAlignment()));
             Directory.CreateDirectory(folder);
             File.WriteAllText(file, "{\"Text\":\"Încărcare\",\"FontSize\":20,\"Position\":{\"x\":1,\"y\":2,\"z\":0},\"TextAlignment\":\"middle\"}");
             try
             {
                 string printed = Printed(() => config = LoadingScreenTextConfig.GetConfig());
                 Assert.Equal(("Încărcare", 20, 2f), (config.Text, config.FontSize, config.Position.y));
-                Assert.Equal(TextAlignmentOptions.Center, config.GetAlignment());
-                Assert.Equal("Center", config.TextAlignment);
+                Assert.Equal((TextAlignmentOptions.Center, "Center"), (config.GetAlignment(), config.TextAlignment));
                 Assert.Contains("[warning] Invalid TextAlignment value, defaulting to Center", printed);
             }
             finally

@@ -15,10 +15,10 @@ namespace Game.Tests
             return Server.Start(0, null, Path.Combine(PlayerDriver.NewHome(), "received.log"));
         }
 
-        /// <summary>The printed text between the echo of command from and the echo of command to (or the end).</summary>
+        /// <summary>The printed text between the echo of command from and the next echo starting with to (or the end).</summary>
         private static string Between(string output, string from, string to = null)
         {
-            int start = PlayerDriver.After(output, "> " + from);
+            int start = PlayerDriver.After(output, "> " + from + "\n");
             int end = to == null ? output.Length : output.IndexOf("> " + to, start, StringComparison.Ordinal);
             return output.Substring(start, end - start);
         }
@@ -35,9 +35,22 @@ namespace Game.Tests
             PlayerDriver.After(first, "cap1_1 (-7, 1)", at);
             Assert.DoesNotContain("versionIndicator (", first);
 
-            string second = PlayerDriver.Play("DRM", "tree", home: home);
+            string second = PlayerDriver.Play("DRM", "wait 1;tree", home: home);
             PlayerDriver.After(second, "cap1_1 (-7, 1)", PlayerDriver.After(second, "[scene] Interface"));
             Assert.DoesNotContain("[scene] Movie", second);
+        }
+
+        /// <summary>The Intro shows GameSettings: picture and narration "c1" + Intro, back to PreviousScene, skip to Game.</summary>
+        [Fact]
+        public void ChapterOneEntryOpensItsIntroWithTheGameSettings()
+        {
+            string output = PlayerDriver.Play("DRM", Menu + "click cap1_3;tree;click back;wait 0.5;click cap1_1;click skip");
+            string intro = Between(output, "click cap1_3", "click back");
+            PlayerDriver.After(intro, "[audio] play \"c1c1i3\"", PlayerDriver.After(intro, "[scene] Intro"));
+            Assert.Contains("  c1 (0, 0) [ObjectSequence]\n    c1i3 (0, 0)", intro);
+            Assert.Contains("[scene] Interface", Between(output, "click back", "click cap1_1"));
+            Assert.Contains("[audio] play \"c1c1i1\"", Between(output, "click cap1_1", "click skip"));
+            Assert.Contains("[scene] c1cap1_1", Between(output, "click skip"));
         }
 
         [Fact]
@@ -67,7 +80,7 @@ namespace Game.Tests
             Assert.Contains("qualityText (0, 0) [Text(\"Low\")]", Between(output, "click qualityDown", "click settingsApply"));
             PlayerDriver.After(output, "[audio] play \"titlu\" (0.40)", PlayerDriver.After(output, "> hover titlu"));
 
-            string again = PlayerDriver.Play("DRM", "click settingsButton;tree", home: home);
+            string again = PlayerDriver.Play("DRM", "wait 1;click settingsButton;tree", home: home);
             string canvas = Between(again, "tree");
             Assert.Contains("qualityText (0, 0) [Text(\"Low\")]", canvas);
             Assert.Contains("sfxSlider (0, 0) [Slider(value=0.30)]", canvas);
@@ -89,14 +102,14 @@ namespace Game.Tests
         public void BuyBoxChecksTheKeyAndTheServerRefusesIt()
         {
             using Server server = StartServer();
-            string output = PlayerDriver.Play("DRM", Menu + "click buyButton;click buy;click showActivate;"
+            string output = PlayerDriver.Play("DRM", Menu + "click no;frames 3;click buyButton;click buy;click showActivate;"
                 + "type codeField abc;click activate;tree;type codeField ab#defghjk;click activate;tree;"
-                + "type codeField ABC-DEF-GHJ;click activate;wait 3;tree;click errorOk;tree", webRoot: server.Url);
+                + "type codeField ABC-DEF-GHJ;click activate;wait 4;tree;click errorOk;tree", webRoot: server.Url);
             Assert.Contains("[url] https://publisher.example/soft.php?id=EDU-C1", Between(output, "click buy", "click showActivate"));
             Assert.Contains("errorText (0, 0) [TextMeshProUGUI(\"Cheie de licență invalidă. (cod eroare 0)\")]", Between(output, "type codeField abc", "type codeField ab#"));
             Assert.Contains("codeField (0, 0) [TMP_InputField(\"AB#-DEF-GHJ\"), CodeField]", output);
-            Assert.Contains("errorText (0, 0) [TextMeshProUGUI(\"Cheie de licență invalidă. (cod eroare 1)\")]", Between(output, "type codeField ab#", "type codeField ABC"));
-            string refused = Between(output, "wait 3", "click errorOk");
+            Assert.Contains("errorText (0, 0) [TextMeshProUGUI(\"Cheie de licență invalidă. (cod eroare 1)\")]", Between(output, "type codeField ab#defghjk", "type codeField ABC"));
+            string refused = Between(output, "wait 4", "click errorOk");
             Assert.Contains("errorText (0, 0) [TextMeshProUGUI(\"Cheia de licență este invalidă sau a fost deja folosită. Cod eroare 2: AUTH_FAIL_0\")]", refused);
             Assert.Contains("  errorPanel (0, 0)", refused);
             Assert.DoesNotContain("codePanel", refused);

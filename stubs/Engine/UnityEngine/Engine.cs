@@ -39,6 +39,7 @@ namespace UnityEngine
             {
                 Runtime.pendingScene = null;
                 Runtime.LoadSceneNow(firstScene);
+                Runtime.holdPendingScene = true;
             }
             Runtime.RunInitializers(RuntimeInitializeLoadType.AfterSceneLoad);
         }

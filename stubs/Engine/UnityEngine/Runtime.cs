@@ -14,6 +14,8 @@ namespace UnityEngine
         internal static bool building;
         internal static string activeScene = "";
         internal static string pendingScene;
+        /// <summary>A scene asked for while the first one loads comes in after that scene's first frame, as in the engine.</summary>
+        internal static bool holdPendingScene;
         internal static Thread mainThread;
         internal static EngineSynchronizationContext syncContext;
         private static readonly List<Object> pendingDestroy = new List<Object>();
@@ -403,12 +405,13 @@ namespace UnityEngine
         internal static void Step()
         {
             Time.BeginFrame();
-            if (pendingScene != null)
+            if (pendingScene != null && !holdPendingScene)
             {
                 string name = pendingScene;
                 pendingScene = null;
                 LoadSceneNow(name);
             }
+            holdPendingScene = false;
             RunStarts();
             fixedAccumulator += Time.frameDelta;
             while (fixedAccumulator >= Time.fixedDeltaTime - 1e-5f)
@@ -513,6 +516,7 @@ namespace UnityEngine
             building = false;
             activeScene = "";
             pendingScene = null;
+            holdPendingScene = false;
             fixedAccumulator = 0f;
             mainThread = null;
             syncContext?.Clear();

@@ -12,7 +12,7 @@ namespace Player.Scenes
         {
             MainCamera();
             Transform prefabs = Prefabs();
-            GameObject circleShape = Sprite("circleShape", null, 6, -3, 3, false);
+            GameObject circleShape = Sprite("circleShape", null, -2, -3.5f, 3, false);
             circleShape.AddComponent<CircleCollider2D>();
             Add<GeometricSnowmenGame>(Obj("GeometricSnowmenGame"),
                 ("_goodFXClip", Clip("bine")), ("_badFXClip", Clip("gresit")),
@@ -23,7 +23,7 @@ namespace Player.Scenes
                 ("_blinkCircles", Renderers(Sprite("blinkCircleTop", null, -3, 2, 1, false), Sprite("blinkCircleBottom", null, -3, 0, 1, false))),
                 ("_goodEffect", Effect("EfectBine", prefabs)), ("_fullEffect", Effect("EfectFinal", prefabs)),
                 ("_badEffect", Effect("EfectGresit", prefabs)),
-                ("_clickableShapes", new[] { Sprite("squareShape", null, 4, -3, 3), circleShape }),
+                ("_clickableShapes", new[] { Sprite("squareShape", null, 2, -3.5f, 3), circleShape }),
                 ("_squares", new[] { Sprite("square", null, 3, 0, 2, false), Sprite("square", null, 3, 2, 2, false) }),
                 ("_circles", new[] { Sprite("circle", null, -3, 2, 2, false), Sprite("circle", null, -3, 0, 2, false) }));
         }

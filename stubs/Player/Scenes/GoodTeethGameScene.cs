@@ -14,8 +14,9 @@ namespace Player.Scenes
             MainCamera();
             Transform prefabs = Prefabs();
             GameObject foods = Obj("Foods", prefabs, 0, 2);
-            Sequence("Good", foods.transform, 0, 0, 1, "apple", "carrot", "milk", "fish");
-            Sequence("Bad", foods.transform, 0, 0, 1, "candy", "cake", "soda", "chips");
+            // The right teeth are the ones whose name does not start with the food's group name.
+            Sequence("Good", foods.transform, 0, 0, 1, "candy", "cake", "soda", "chips");
+            Sequence("Bad", foods.transform, 0, 0, 1, "apple", "carrot", "milk", "fish");
             GameObject goodTeeth = Obj("GoodTeeth", null, -4, -2);
             Sprite("GoodTeethSprite", goodTeeth.transform, 0, 0, 1);
             GameObject badTeeth = Obj("BadTeeth", null, 4, -2);
