@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using SelbeRio.Common.Logging;
 using SelbeRio.Data;
 using SelbeRio.Interface;
@@ -20,6 +22,8 @@ namespace Game.Tests
         private static readonly string[] Names = { "UNITY_WEB_ROOT", "HOME", "UNITY_DATA_PATH" };
         private readonly string[] saved = Array.ConvertAll(Names, Environment.GetEnvironmentVariable);
         private readonly string home = PlayerDriver.NewHome();
+        private readonly TextWriter console = Console.Out;
+        private readonly StringWriter printed = new StringWriter();
         private Server server;
 
         private class Host : MonoBehaviour
@@ -30,11 +34,13 @@ namespace Game.Tests
         {
             Environment.SetEnvironmentVariable("HOME", home);
             Environment.SetEnvironmentVariable("UNITY_DATA_PATH", Path.Combine(home, "data"));
+            Console.SetOut(printed);
         }
 
         public void Dispose()
         {
             Engine.Reset();
+            Console.SetOut(console);
             server?.Dispose();
             for (int i = 0; i < Names.Length; i++)
                 Environment.SetEnvironmentVariable(Names[i], saved[i]);
@@ -53,11 +59,16 @@ namespace Game.Tests
             Engine.Step();
         }
 
-        private static T RunUntil<T>(Func<T> value) where T : class
+        /// <summary>Steps frames at real pace until done or the seconds pass; returns done().</summary>
+        private static bool Until(Func<bool> done, double seconds = 20)
         {
-            for (int i = 0; i < 20 && value() == null; i++)
-                Engine.Run(0.5f);
-            return value();
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!done() && clock.Elapsed.TotalSeconds < seconds)
+            {
+                Engine.Step();
+                Thread.Sleep(16);
+            }
+            return done();
         }
 
         private static ActivationResult Activate(Activator activator, string key)
@@ -65,8 +76,8 @@ namespace Game.Tests
             ActivationResult result = null;
             activator.ActivationResultRecived += r => result = r;
             activator.Activate(key);
-            var sw = new StringWriter(); var old = Console.Out; Console.SetOut(sw);
-            try { return RunUntil(() => result); } finally { Console.SetOut(old); File.AppendAllText("/tmp/d6-debug.txt", sw.ToString() + "\n-----\n"); }
+            Until(() => result != null);
+            return result;
         }
 
         private static string Answer(bool activated, string expires)
@@ -133,7 +144,8 @@ namespace Game.Tests
         {
             Boot(true);
             OnlineLogger.Log("licence test entry", OnlineLogger.DRM_TAG);
-            string line = RunUntil(() => File.Exists(Received) ? File.ReadAllText(Received) : null).Split('\n')[0];
+            Assert.True(Until(() => File.Exists(Received) && File.ReadAllText(Received).EndsWith("\n")));
+            string line = File.ReadAllLines(Received)[0];
             Assert.Matches("^[A-Za-z0-9%]+;[0-9a-fA-F]{64}$", line);
             Assert.DoesNotContain("licence test entry", line);
             Assert.Contains("licence test entry", new Crypto().DRMDecrypt(Uri.UnescapeDataString(line.Split(';')[0])));
@@ -146,8 +158,8 @@ namespace Game.Tests
             File.WriteAllText(Path.Combine(root, "LOGGER"), "0");
             Boot(true, root);
             OnlineLogger.Log("licence test entry", OnlineLogger.DRM_TAG);
-            Engine.Run(3);
-            Assert.False(File.Exists(Received));
+            Assert.True(Until(() => printed.ToString().Contains("[log] Online logging is disabled")));
+            Assert.False(Until(() => File.Exists(Received), 2.5));
         }
 
         [Fact]
@@ -165,8 +177,7 @@ namespace Game.Tests
             VersionCheckState? state = null;
             VersionCheck check = new VersionCheck(new Version(version), file, new GameObject("check").AddComponent<Host>());
             check.VersionCheckComplete += s => state = s;
-            for (int i = 0; i < 20 && state == null; i++)
-                Engine.Run(0.5f);
+            Until(() => state != null);
             return state;
         }
 

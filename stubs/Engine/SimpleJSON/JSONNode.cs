@@ -173,7 +173,7 @@ namespace SimpleJSON
         {
             if (arrayType == null)
                 foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
-                    if ((arrayType = asm.GetType("SimpleJSON.JSONArray")) != null)
+                    if ((arrayType = asm.GetType("SimpleJSON.JSONArray")) != null && arrayType.IsSubclassOf(typeof(JSONNode)))
                         break;
             return (JSONNode)Activator.CreateInstance(arrayType);
         }

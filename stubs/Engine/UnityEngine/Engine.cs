@@ -52,7 +52,7 @@ namespace UnityEngine
             for (int i = 0; i < frames && !QuitRequested; i++)
             {
                 Runtime.Step();
-                if (Environment.TickCount64 - LastAsyncActivity < 1000)
+                if (Environment.TickCount64 - LastAsyncActivity < 1000 || Networking.UnityWebRequest.inFlight > 0)
                 {
                     Thread.Sleep(16);
                 }

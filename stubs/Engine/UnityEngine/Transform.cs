@@ -105,7 +105,8 @@ namespace UnityEngine
         internal override string DumpInfo()
         {
             Vector3 p = position;
-            return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##})", p.x, p.y);
+            string scale = localScl == Vector3.one ? "" : string.Format(CultureInfo.InvariantCulture, " scale=({0:0.##}, {1:0.##})", localScl.x, localScl.y);
+            return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##})", p.x, p.y) + scale;
         }
     }
 }

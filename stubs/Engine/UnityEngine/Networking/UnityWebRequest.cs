@@ -23,6 +23,8 @@ namespace UnityEngine.Networking
         private readonly Dictionary<string, string> headers = new Dictionary<string, string>();
         private readonly CancellationTokenSource cancel = new CancellationTokenSource();
         private volatile bool done;
+        /// <summary>Requests sent and not yet done: Engine.Run keeps pace with real time while there are any.</summary>
+        internal static int inFlight;
 
         public UnityWebRequest(string url, string method)
         {
@@ -76,6 +78,7 @@ namespace UnityEngine.Networking
         {
             var operation = new UnityWebRequestAsyncOperation(this);
             Engine.LastAsyncActivity = Environment.TickCount64;
+            Interlocked.Increment(ref inFlight);
             Task.Run(Run);
             return operation;
         }
@@ -134,6 +137,8 @@ namespace UnityEngine.Networking
                 result = Result.ConnectionError;
             }
             done = true;
+            Engine.LastAsyncActivity = Environment.TickCount64;
+            Interlocked.Decrement(ref inFlight);
         }
 
         private string ErrorText(Exception e)
