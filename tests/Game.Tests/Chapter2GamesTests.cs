@@ -1,4 +1,5 @@
 using Xunit;
+using static Game.Tests.PlayerDriver;
 
 namespace Game.Tests
 {
@@ -8,28 +9,6 @@ namespace Game.Tests
     /// </summary>
     public class Chapter2GamesTests
     {
-        private const string Good = "[audio] play \"bine\"";
-        private const string Bad = "[audio] play \"gresit\"";
-
-        /// <summary>Plays the commands; the game must ask for the Outro during the last one. Item k is what command k printed.</summary>
-        private static string[] PlayToEnd(string scene, string commands)
-        {
-            string output = PlayerDriver.Play(scene, commands, 1);
-            PlayerDriver.After(output, "[scene] Outro", output.LastIndexOf("\n> wait"));
-            return output.Split("\n> ");
-        }
-
-        /// <summary>The line of the first shown object of that name in a printed tree, or "".</summary>
-        private static string Line(string tree, string name)
-        {
-            foreach (string line in tree.Split('\n'))
-            {
-                if (line.TrimStart().StartsWith(name + " ("))
-                    return line;
-            }
-            return "";
-        }
-
         [Fact]
         public void TablePiecesGame()
         {

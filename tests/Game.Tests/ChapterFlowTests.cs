@@ -6,6 +6,7 @@ using SelbeRio.Interface.InterfacePlayList;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Game.Tests.PlayerDriver;
 
 namespace Game.Tests
 {
@@ -21,9 +22,6 @@ namespace Game.Tests
 
         /// <summary>Item k is what the k-th command printed (item 0: the start).</summary>
         private static string[] Play(string scene, string commands) => PlayerDriver.Play(scene, commands).Split("\n> ");
-
-        private static string Line(string tree, string name) =>
-            tree.Split('\n').FirstOrDefault(l => l.TrimStart().StartsWith(name + " (")) ?? "";
 
         private static int Count(string output, string text) => output.Split(text).Length - 1;
 

@@ -33,6 +33,28 @@ namespace Game.Tests
             return output.Result + errors.Result;
         }
 
+        public const string Good = "[audio] play \"bine\"";
+        public const string Bad = "[audio] play \"gresit\"";
+
+        /// <summary>Plays a game's commands; it must ask for the Outro during the last wait. Item k is what command k printed.</summary>
+        public static string[] PlayToEnd(string scene, string commands)
+        {
+            string output = Play(scene, commands, 1);
+            After(output, "[scene] Outro", output.LastIndexOf("\n> wait"));
+            return output.Split("\n> ");
+        }
+
+        /// <summary>The line of the first shown object of that name in a printed tree, or "".</summary>
+        public static string Line(string tree, string name)
+        {
+            foreach (string line in tree.Split('\n'))
+            {
+                if (line.TrimStart().StartsWith(name + " ("))
+                    return line;
+            }
+            return "";
+        }
+
         public static string NewHome()
         {
             string home = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));

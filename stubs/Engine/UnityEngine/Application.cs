@@ -30,10 +30,15 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>With UNITY_WEB_ROOT set the web is that root, so it counts as reachable; else any network interface that is up.</summary>
         public static NetworkReachability internetReachability
         {
             get
             {
+                if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_WEB_ROOT")))
+                {
+                    return NetworkReachability.ReachableViaLocalAreaNetwork;
+                }
                 foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
                 {
                     if (nic.OperationalStatus == OperationalStatus.Up && nic.NetworkInterfaceType != NetworkInterfaceType.Loopback)
