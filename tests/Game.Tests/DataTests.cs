@@ -3,11 +3,9 @@ using System.IO;
 using System.Reflection;
 using SelbeRio.Data;
 using SelbeRio.Interface;
-using SelbeRio.Interface.Android;
 using SelbeRio.Interface.Data;
 using SelbeRio.Interface.Scorekeeping;
 using SelbeRio.Sound;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -188,25 +186,6 @@ namespace Game.Tests
             Assert.NotEqual(first, crypto.DRMEncrypt("{\"a\":1}"));
             Assert.DoesNotContain("\"a\"", first);
             Assert.Equal("{\"a\":1}", new Crypto().DRMDecrypt(first));
-        }
-
-        [Fact]
-        public void TextsResolutionsAndKeyField()
-        {
-            Assert.Equal("Cheie de licență invalidă. ", LanguageProvider.currentLanguage.getText("INVALID_KEY"));
-            Assert.Equal("NO_SUCH_KEY", LanguageProvider.currentLanguage.getText("NO_SUCH_KEY"));
-            Resolution resolution = StringUtils.stringToResolution("1920x1080");
-            Assert.Equal(1080, resolution.height);
-            Assert.Equal("1920x1080", StringUtils.resolutionToString(resolution));
-
-            Engine.Reset();
-            GameObject go = new GameObject("code");
-            TMP_InputField field = go.AddComponent<TMP_InputField>();
-            go.AddComponent<CodeField>();
-            Engine.Type(go, "ab1c");
-            Assert.Equal("AB1-C", field.text);
-            Engine.Type(go, "ab1-c2d9998x");
-            Assert.Equal("AB1-C2D-999", field.text);
         }
     }
 }

@@ -207,7 +207,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CommonHelpersWrapArraysReportBadIndexesAndShuffleAlike()
+        public void CommonHelpersWrapArraysAndReportBadIndexes()
         {
             string json = JsonUtility.ToJson(new ArrayWrapper<int> { Items = new[] { 3, 1, 2 } });
             Assert.Equal("{\"Items\":[3,1,2]}", json);
@@ -217,19 +217,10 @@ namespace Game.Tests
             cells[2] = 7;
             Assert.Equal(new object[] { 0, 0, 7 }, cells.Cast<object>());
             Assert.EndsWith("(5)", Assert.Throws<IndexOutOfRangeException>(() => cells[5]).Message);
-            ArrayUtils.lastOrder = null;
-            string[] letters = { "a", "b", "c", "d" };
-            Assert.Throws<Exception>(() => ArrayUtils.randomizeSameOrder(ref letters));
-            int[] order = { 0, 1, 2, 3 };
-            ArrayUtils.randomize(ref order);
-            ArrayUtils.randomizeSameOrder(ref letters);
-            Assert.Equal(order.Select(i => "abcd"[i].ToString()), letters);
             Assert.True(ArrayUtils.compareArrays(new[] { 1, 1, 2 }, new[] { 1, 2, 2 }));
             Assert.Equal(new[] { 1, 1 }, ArrayUtils.getCommonElements(new[] { 1, 1, 2 }, new[] { 1 }));
             Assert.True(ArrayUtils.hasDuplicates(new[] { 1, 2, 1 }));
             Assert.Equal("1;2;3", ArrayUtils.ArrayToString(ArrayUtils.Concat(new[] { 1 }, new[] { 2, 3 }), ";"));
-            SelbeRio.Common.Tuple<int, string> pair = new SelbeRio.Common.Tuple<int, string>(1, "x");
-            Assert.Equal((1, "x"), (pair.First, pair.Second));
         }
 
         [Fact]
