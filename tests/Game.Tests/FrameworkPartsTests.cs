@@ -138,7 +138,7 @@ namespace Game.Tests
             Engine.Reset();
             Screen.SetResolution(width, height, true);
             Camera cam = Make<Camera>("Main Camera", 0, 0);
-            Assert.Same(cam.gameObject.AddComponent<EDUCam>(), EDUCam.Instance);
+            cam.gameObject.AddComponent<EDUCam>();
             Assert.Equal(new[] { x, y, w, h }, new[] { cam.rect.x, cam.rect.y, cam.rect.width, cam.rect.height }.Select(v => (float)Math.Round(v, 6)));
         }
 

@@ -82,9 +82,9 @@ namespace Game.Tests
 
         private static string Answer(bool activated, string expires)
         {
-            string signature = new Crypto().SignActivation(string.Join("|", Key, "machine", "7", "false", "false", "NONE", expires),
+            string signature = new Crypto().SignActivation(string.Join("|", Key, "machine", "7", "false", "true", "AUTH_FAIL_0", expires),
                 ProductConfig.getInstance().ACTIVATION_SECRET);
-            return "{\"activated\":" + (activated ? "true" : "false") + ",\"error\":false,\"metadata\":\"NONE\",\"key\":\"" + Key
+            return "{\"activated\":" + (activated ? "true" : "false") + ",\"error\":true,\"metadata\":\"AUTH_FAIL_0\",\"key\":\"" + Key
                 + "\",\"auth\":\"machine\",\"activationID\":7,\"expires\":\"" + expires + "\",\"signature\":\"" + signature + "\"}";
         }
 

@@ -18,7 +18,7 @@ namespace SelbeRio.Data
         private readonly JSONClass data;
 
         /// <summary>
-        /// True when there was no readable file to start from.
+        /// True when there was no file to start from.
         /// </summary>
         public bool IsNewSaveFile { get; private set; }
 
@@ -45,15 +45,8 @@ namespace SelbeRio.Data
             {
                 return null;
             }
-            try
-            {
-                string text = File.ReadAllText(path);
-                return JSONNode.Parse(crypto != null ? crypto.DRMDecrypt(text) : text) as JSONClass;
-            }
-            catch (Exception)
-            {
-                return null;
-            }
+            string text = File.ReadAllText(path);
+            return JSONNode.Parse(crypto != null ? crypto.DRMDecrypt(text) : text) as JSONClass;
         }
 
         public JSONNode this[string key]

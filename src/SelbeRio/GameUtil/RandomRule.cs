@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace SelbeRio.GameUtil
@@ -28,10 +27,6 @@ namespace SelbeRio.GameUtil
         /// </summary>
         public int getLastBlock()
         {
-            if (blocks.Count == 0)
-            {
-                throw new InvalidOperationException("No number is blocked.");
-            }
             return blocks[blocks.Count - 1];
         }
 

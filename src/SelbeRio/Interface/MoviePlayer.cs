@@ -93,11 +93,10 @@ namespace SelbeRio.Interface
         {
             restartButton.SetActive(false);
             continueButton.SetActive(false);
-            ActionChapter chapter = ActionList.currentChapter;
-            if (config.useActionListForNavigation && chapter != null && chapter.currentIndex > 0)
+            if (config.useActionListForNavigation)
             {
-                chapter.currentIndex--;
-                chapter.ProccessAction();
+                ActionList.currentChapter.currentIndex--;
+                ActionList.currentChapter.ProccessAction();
             }
             else
             {
@@ -113,7 +112,7 @@ namespace SelbeRio.Interface
             {
                 Navigator.getInstance().ShowLoadingScreenTillNextScene(true);
             }
-            if (config.useActionListForNavigation && ActionList.currentChapter != null)
+            if (config.useActionListForNavigation)
             {
                 ActionList.currentChapter.ProccessAction();
             }

@@ -7,14 +7,8 @@ namespace SelbeRio.Visual
     /// </summary>
     public class ParticleSystemCleaner : ParticleSystemEvent
     {
-        private bool done;
-
         private void Update()
         {
-            if (done)
-            {
-                return;
-            }
             foreach (ParticleSystem system in GetComponentsInChildren<ParticleSystem>(true))
             {
                 if (system.IsAlive())
@@ -22,7 +16,6 @@ namespace SelbeRio.Visual
                     return;
                 }
             }
-            done = true;
             dispatchParticleSystemDone();
             Destroy(gameObject);
         }

@@ -3,15 +3,10 @@ namespace DG.Tweening
 {
     public enum Ease
     {
-        Unset,
         Linear,
-        InQuad,
         OutQuad,
-        InOutQuad,
-        InExpo,
         OutExpo,
         InOutExpo,
-        InBack,
         OutBack
     }
 }

@@ -29,12 +29,7 @@ namespace DG.Tweening
             TweenRunner.Add(this);
         }
 
-        internal Channel AddChannel(Func<float> get, Action<float> set, float end)
-        {
-            var c = new Channel { get = get, set = set, end = end };
-            channels.Add(c);
-            return c;
-        }
+        internal void AddChannel(Func<float> get, Action<float> set, float end) => channels.Add(new Channel { get = get, set = set, end = end });
 
         internal void Step(float deltaTime)
         {

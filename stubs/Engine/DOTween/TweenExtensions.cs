@@ -3,9 +3,6 @@ namespace DG.Tweening
 {
     public static class TweenExtensions
     {
-        public static void Kill(this Tween t, bool complete = false)
-        {
-            t.Stop(complete);
-        }
+        public static void Kill(this Tween t, bool complete = false) => t.Stop(complete);
     }
 }

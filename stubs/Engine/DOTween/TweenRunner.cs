@@ -52,15 +52,11 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return p;
-                case Ease.InQuad: return p * p;
-                case Ease.InOutQuad: return p < 0.5f ? 2 * p * p : 1 - (2 - 2 * p) * (2 - 2 * p) / 2;
-                case Ease.InExpo: return p <= 0 ? 0 : (float)Math.Pow(2, 10 * q - 10);
                 case Ease.OutExpo: return p >= 1 ? 1 : 1 - (float)Math.Pow(2, -10 * q);
                 case Ease.InOutExpo:
                     if (p <= 0 || p >= 1)
                         return p;
                     return p < 0.5f ? (float)Math.Pow(2, 20 * q - 10) / 2 : (2 - (float)Math.Pow(2, 10 - 20 * q)) / 2;
-                case Ease.InBack: return (s + 1) * p * p * p - s * p * p;
                 case Ease.OutBack: return 1 + (s + 1) * (p - 1) * (p - 1) * (p - 1) + s * (p - 1) * (p - 1);
                 default: return 1 - (1 - p) * (1 - p);
             }

@@ -25,7 +25,7 @@ namespace DG.Tweening
         /// Runs the tween from fromValue (per axis for moves, all axes for DOScale, alpha for DOFade) to its end value;
         /// setImmediately puts the target at fromValue now, even before a delay.
         /// </summary>
-        public static Tweener From(this Tweener t, float fromValue, bool setImmediately = true, bool isRelative = false)
+        public static Tween From(this Tween t, float fromValue, bool setImmediately = true, bool isRelative = false)
         {
             foreach (var c in t.channels)
             {

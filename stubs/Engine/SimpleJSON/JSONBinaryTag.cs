@@ -1,14 +1,8 @@
-// Stand-in for SimpleJSON's JSONBinaryTag: the type byte written before each node by Serialize.
+// Stand-in for SimpleJSON's JSONBinaryTag: the type byte written before a node by Serialize (JSONArray writes Array).
 namespace SimpleJSON
 {
     public enum JSONBinaryTag
     {
-        Array = 1,
-        Class = 2,
-        Value = 3,
-        IntValue = 4,
-        DoubleValue = 5,
-        BoolValue = 6,
-        FloatValue = 7
+        Array = 1
     }
 }

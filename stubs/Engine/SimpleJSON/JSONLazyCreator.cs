@@ -17,69 +17,18 @@ namespace SimpleJSON
             m_Key = aKey;
         }
 
-        private void Set(JSONNode aVal)
-        {
-            if (m_Key == null)
-                m_Node.Add(aVal);
-            else
-                m_Node.Add(m_Key, aVal);
-        }
-
-        public override JSONNode this[int aIndex]
-        {
-            get { return new JSONLazyCreator(this); }
-            set { Add(value); }
-        }
-
-        public override JSONNode this[string aKey]
-        {
-            get { return new JSONLazyCreator(this, aKey); }
-            set { Add(aKey, value); }
-        }
-
-        public override void Add(JSONNode aItem)
-        {
-            var array = NewArray();
-            array.Add(aItem);
-            Set(array);
-        }
-
-        public override void Add(string aKey, JSONNode aItem)
-        {
-            var obj = new JSONClass();
-            obj.Add(aKey, aItem);
-            Set(obj);
-        }
-
         public override string Value
         {
-            get { return ""; }
-            set { Set(new JSONData(value)); }
+            set { SetValue(value, true); }
         }
 
-        internal override void SetValue(string aText, JSONBinaryTag aTag)
+        internal override void SetValue(string aText, bool aQuoted)
         {
-            Set(new JSONData(aText, aTag));
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj == null || ReferenceEquals(this, obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            return "";
-        }
-
-        public override string ToString(string aPrefix)
-        {
-            return "";
+            var data = new JSONData(aText, aQuoted);
+            if (m_Key == null)
+                m_Node.Add(data);
+            else
+                m_Node.Add(m_Key, data);
         }
     }
 }

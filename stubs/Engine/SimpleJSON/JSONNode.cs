@@ -18,7 +18,7 @@ namespace SimpleJSON
 
         public virtual string Value { get { return ""; } set { } }
 
-        public virtual int Count { get { return 0; } }
+        public virtual int Count => 0;
 
         public virtual IEnumerable<JSONNode> Childs { get { yield break; } }
 
@@ -26,106 +26,47 @@ namespace SimpleJSON
         {
         }
 
-        public virtual void Add(JSONNode aItem)
-        {
-            Add("", aItem);
-        }
+        public void Add(JSONNode aItem) => Add("", aItem);
 
-        public virtual JSONNode Remove(string aKey)
-        {
-            return null;
-        }
+        public virtual JSONNode Remove(int aIndex) => null;
 
-        public virtual JSONNode Remove(int aIndex)
-        {
-            return null;
-        }
+        public virtual JSONNode Remove(JSONNode aNode) => aNode;
 
-        public virtual JSONNode Remove(JSONNode aNode)
-        {
-            return aNode;
-        }
-
-        public override string ToString()
-        {
-            return "JSONNode";
-        }
-
-        public virtual string ToString(string aPrefix)
-        {
-            return ToString();
-        }
+        public virtual string ToString(string aPrefix) => ToString();
 
         public virtual void Serialize(BinaryWriter aWriter)
         {
         }
 
-        public virtual int AsInt
+        public int AsInt
         {
-            get { int v; return int.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : 0; }
-            set { SetValue(value.ToString(CultureInfo.InvariantCulture), JSONBinaryTag.IntValue); }
+            get { return int.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : 0; }
+            set { SetValue(value.ToString(CultureInfo.InvariantCulture), false); }
         }
 
-        public virtual float AsFloat
+        public float AsFloat
         {
-            get { float v; return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0f; }
-            set { SetValue(value.ToString(CultureInfo.InvariantCulture), JSONBinaryTag.FloatValue); }
+            get { return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : 0f; }
+            set { SetValue(value.ToString(CultureInfo.InvariantCulture), false); }
         }
 
-        public virtual double AsDouble
+        public bool AsBool
         {
-            get { double v; return double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0.0; }
-            set { SetValue(value.ToString(CultureInfo.InvariantCulture), JSONBinaryTag.DoubleValue); }
-        }
-
-        public virtual bool AsBool
-        {
-            get { bool v; return bool.TryParse(Value, out v) ? v : !string.IsNullOrEmpty(Value); }
-            set { SetValue(value ? "true" : "false", JSONBinaryTag.BoolValue); }
+            get { return bool.TryParse(Value, out bool v) ? v : !string.IsNullOrEmpty(Value); }
+            set { SetValue(value ? "true" : "false", false); }
         }
 
         /// <summary>
-        /// Stores a value given as text; the tag says whether it was a number or bool (written unquoted).
+        /// Stores a value given as text; numbers and bools are not quoted when written.
         /// </summary>
-        internal virtual void SetValue(string aText, JSONBinaryTag aTag)
+        internal virtual void SetValue(string aText, bool aQuoted)
         {
             Value = aText;
         }
 
-        public static implicit operator JSONNode(string s)
-        {
-            return new JSONData(s);
-        }
+        public static implicit operator JSONNode(string s) => new JSONData(s);
 
-        public static implicit operator string(JSONNode d)
-        {
-            return d == null ? null : d.Value;
-        }
-
-        /// <summary>
-        /// Reference equality, except that a lazy creator (a missing member) equals null.
-        /// </summary>
-        public static bool operator ==(JSONNode a, object b)
-        {
-            if (b == null && a is JSONLazyCreator)
-                return true;
-            return ReferenceEquals(a, b);
-        }
-
-        public static bool operator !=(JSONNode a, object b)
-        {
-            return !(a == b);
-        }
-
-        public override bool Equals(object obj)
-        {
-            return ReferenceEquals(this, obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
+        public static implicit operator string(JSONNode d) => d == null ? null : d.Value;
 
         /// <summary>
         /// Parses JSON text into JSONClass/JSONArray/JSONData nodes; null for blank text, JsonException when malformed.
@@ -155,21 +96,15 @@ namespace SimpleJSON
                     return arr;
                 case JsonValueKind.String:
                     return new JSONData(e.GetString());
-                case JsonValueKind.Number:
-                    int i;
-                    return new JSONData(e.GetRawText(), e.TryGetInt32(out i) ? JSONBinaryTag.IntValue : JSONBinaryTag.DoubleValue);
-                case JsonValueKind.True:
-                case JsonValueKind.False:
-                    return new JSONData(e.GetBoolean());
                 default:
-                    return new JSONData("null");
+                    return new JSONData(e.GetRawText(), false);
             }
         }
 
         /// <summary>
-        /// JSONArray lives in the game's assembly (src/SimpleJSON), so it is found by name.
+        /// JSONArray lives in the game's assembly (src/SimpleJSON), so it is found by name (a test host may load that assembly twice).
         /// </summary>
-        internal static JSONNode NewArray()
+        private static JSONNode NewArray()
         {
             if (arrayType == null)
                 foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())

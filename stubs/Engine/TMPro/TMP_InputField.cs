@@ -1,5 +1,4 @@
-// Stand-in for TMPro.TMP_InputField: editable text (character limit) raising onValueChanged on change.
-using UnityEngine;
+// Stand-in for TMPro.TMP_InputField: editable text raising onValueChanged on change.
 using UnityEngine.Events;
 using UnityEngine.UI;
 
@@ -7,9 +6,7 @@ namespace TMPro
 {
     public class TMP_InputField : Selectable
     {
-        [SerializeField] private string m_Text = "";
-        [SerializeField] private int m_CharacterLimit;
-        private UnityEvent<string> m_OnValueChanged = new UnityEvent<string>();
+        private string m_Text = "";
 
         public string text
         {
@@ -17,38 +14,16 @@ namespace TMPro
             set
             {
                 string next = value ?? "";
-                if (m_CharacterLimit > 0 && next.Length > m_CharacterLimit)
+                if (next != m_Text)
                 {
-                    next = next.Substring(0, m_CharacterLimit);
+                    m_Text = next;
+                    onValueChanged.Invoke(next);
                 }
-                if (next == m_Text)
-                {
-                    return;
-                }
-                m_Text = next;
-                m_OnValueChanged.Invoke(next);
             }
         }
 
-        public int characterLimit
-        {
-            get { return m_CharacterLimit; }
-            set
-            {
-                m_CharacterLimit = value;
-                text = m_Text;
-            }
-        }
+        public UnityEvent<string> onValueChanged { get; } = new UnityEvent<string>();
 
-        public UnityEvent<string> onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
-        internal override string DumpInfo()
-        {
-            return "\"" + m_Text + "\"";
-        }
+        internal override string DumpInfo() => "\"" + m_Text + "\"";
     }
 }

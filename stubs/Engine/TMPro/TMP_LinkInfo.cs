@@ -3,20 +3,8 @@ namespace TMPro
 {
     public struct TMP_LinkInfo
     {
-        public TMP_Text textComponent;
-        public int linkTextfirstCharacterIndex;
-        public int linkTextLength;
         internal string linkId;
-        internal string linkText;
 
-        public string GetLinkID()
-        {
-            return linkId;
-        }
-
-        public string GetLinkText()
-        {
-            return linkText;
-        }
+        public string GetLinkID() => linkId;
     }
 }

@@ -1,17 +1,14 @@
-// Stand-in for TMPro.TMP_Text: text, colour, font size, alignment and textInfo (links parsed from the text).
-using UnityEngine;
+// Stand-in for TMPro.TMP_Text: text, font size, alignment and textInfo (links parsed from the text).
 using UnityEngine.UI;
 
 namespace TMPro
 {
     public abstract class TMP_Text : Graphic
     {
-        [SerializeField] private string m_text = "";
-        [SerializeField] private float m_fontSize = 36f;
-        [SerializeField] private TextAlignmentOptions m_textAlignment = TextAlignmentOptions.TopLeft;
+        private string m_text = "";
         private TMP_TextInfo m_textInfo;
 
-        public virtual string text
+        public string text
         {
             get { return m_text; }
             set
@@ -21,33 +18,12 @@ namespace TMPro
             }
         }
 
-        public float fontSize
-        {
-            get { return m_fontSize; }
-            set { m_fontSize = value; }
-        }
+        public float fontSize { get; set; } = 36f;
 
-        public TextAlignmentOptions alignment
-        {
-            get { return m_textAlignment; }
-            set { m_textAlignment = value; }
-        }
+        public TextAlignmentOptions alignment { get; set; } = TextAlignmentOptions.TopLeft;
 
-        public TMP_TextInfo textInfo
-        {
-            get
-            {
-                if (m_textInfo == null)
-                {
-                    m_textInfo = new TMP_TextInfo(this);
-                }
-                return m_textInfo;
-            }
-        }
+        public TMP_TextInfo textInfo => m_textInfo ??= new TMP_TextInfo(this);
 
-        internal override string DumpInfo()
-        {
-            return "\"" + m_text + "\"";
-        }
+        internal override string DumpInfo() => "\"" + m_text + "\"";
     }
 }

@@ -5,9 +5,6 @@ namespace TMPro
 {
     public static class TMP_TextUtilities
     {
-        public static int FindIntersectingLink(TMP_Text text, Vector3 position, Camera camera)
-        {
-            return text.textInfo.linkCount > 0 ? 0 : -1;
-        }
+        public static int FindIntersectingLink(TMP_Text text, Vector3 position, Camera camera) => text.textInfo.linkInfo.Length > 0 ? 0 : -1;
     }
 }

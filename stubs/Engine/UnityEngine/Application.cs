@@ -11,7 +11,6 @@ namespace UnityEngine
 
         public static bool isEditor => false;
         public static bool isMobilePlatform => false;
-        public static bool isPlaying => true;
         public static string version => "1.0.0";
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AudioClip: a named clip with its sample count, channels, frequency and length.
+// Stand-in for UnityEngine.AudioClip: a named clip with its length in seconds.
 namespace UnityEngine
 {
     public sealed class AudioClip : Object
@@ -7,25 +7,11 @@ namespace UnityEngine
         {
         }
 
-        public float length
-        {
-            get { return frequency > 0 ? (float)samples / frequency : 0f; }
-        }
-
-        public int samples { get; private set; }
-
-        public int channels { get; private set; }
-
-        public int frequency { get; private set; }
+        public float length { get; private set; }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            AudioClip clip = new AudioClip();
-            clip.name = name;
-            clip.samples = lengthSamples;
-            clip.channels = channels;
-            clip.frequency = frequency;
-            return clip;
+            return new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
         }
     }
 }

@@ -3,17 +3,11 @@ namespace UnityEngine
 {
     public sealed class AudioSource : Behaviour
     {
-        [SerializeField] private AudioClip m_Clip;
-        [SerializeField] private float m_Volume = 1f;
-        [SerializeField] private bool m_Loop;
+        private float m_Volume = 1f;
         [System.NonSerialized] private bool playing;
         [System.NonSerialized] private float playTime;
 
-        public AudioClip clip
-        {
-            get { return m_Clip; }
-            set { m_Clip = value; }
-        }
+        public AudioClip clip { get; set; }
 
         public float volume
         {
@@ -21,16 +15,9 @@ namespace UnityEngine
             set { m_Volume = Mathf.Clamp(value, 0f, 1f); }
         }
 
-        public bool loop
-        {
-            get { return m_Loop; }
-            set { m_Loop = value; }
-        }
+        public bool loop { get; set; }
 
-        public bool isPlaying
-        {
-            get { return playing; }
-        }
+        public bool isPlaying => playing;
 
         public float time
         {
@@ -40,13 +27,13 @@ namespace UnityEngine
 
         public void Play()
         {
-            if (m_Clip == null || !enabled || !gameObject.activeInHierarchy)
+            if (clip == null || !enabled || !gameObject.activeInHierarchy)
             {
                 return;
             }
             playing = true;
-            time = 0f;
-            Engine.Print("[audio] play \"" + m_Clip.name + "\" (" + Material.Num(m_Volume) + ")");
+            playTime = 0f;
+            Engine.Print("[audio] play \"" + clip.name + "\" (" + Material.Num(m_Volume) + ")");
         }
 
         public void Stop()
@@ -54,8 +41,8 @@ namespace UnityEngine
             if (playing)
             {
                 playing = false;
-                time = 0f;
-                Engine.Print("[audio] stop \"" + (m_Clip != null ? m_Clip.name : "") + "\"");
+                playTime = 0f;
+                Engine.Print("[audio] stop \"" + (clip != null ? clip.name : "") + "\"");
             }
         }
 
@@ -65,20 +52,20 @@ namespace UnityEngine
             {
                 return;
             }
-            time += Time.deltaTime;
-            float length = m_Clip != null ? m_Clip.length : 0f;
-            if (time < length)
+            playTime += Time.deltaTime;
+            float length = clip != null ? clip.length : 0f;
+            if (playTime < length)
             {
                 return;
             }
-            if (m_Loop && length > 0f)
+            if (loop && length > 0f)
             {
-                time %= length;
+                playTime %= length;
             }
-            else if (!m_Loop)
+            else if (!loop)
             {
                 playing = false;
-                time = 0f;
+                playTime = 0f;
             }
         }
 
@@ -89,7 +76,7 @@ namespace UnityEngine
 
         internal override string DumpInfo()
         {
-            return "clip=" + (m_Clip != null ? "\"" + m_Clip.name + "\"" : "none") + (playing ? " playing" : " stopped");
+            return "clip=" + (clip != null ? "\"" + clip.name + "\"" : "none") + (playing ? " playing" : " stopped");
         }
     }
 }

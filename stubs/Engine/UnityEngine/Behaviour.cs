@@ -6,7 +6,5 @@ namespace UnityEngine
         internal bool enabledFlag = true;
 
         public bool enabled { get { return enabledFlag; } set { Runtime.SetEnabled(this, value); } }
-
-        public bool isActiveAndEnabled => enabledFlag && owner != null && owner.activeInHierarchy;
     }
 }

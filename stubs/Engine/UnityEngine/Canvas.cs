@@ -3,17 +3,8 @@ namespace UnityEngine
 {
     public sealed class Canvas : Behaviour
     {
-        [SerializeField] private int m_SortingOrder;
+        public int sortingOrder { get; set; }
 
-        public int sortingOrder
-        {
-            get { return m_SortingOrder; }
-            set { m_SortingOrder = value; }
-        }
-
-        internal override string DumpInfo()
-        {
-            return "order=" + m_SortingOrder;
-        }
+        internal override string DumpInfo() => "order=" + sortingOrder;
     }
 }

@@ -17,11 +17,7 @@ namespace UnityEngine
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null)
-            {
-                return (T)original.CloneAsset();
-            }
+            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<Object, Object>();
             var pairs = new List<(Component from, Component to)>();
             GameObject root = CopyTree(source, map, pairs);
@@ -30,19 +26,19 @@ namespace UnityEngine
                 CopyFields(from, to, map, 0);
             }
             root.name = source.name + "(Clone)";
-            Transform rt = root.transform, st = source.transform;
-            rt.localScale = st.localScale;
+            Transform rt = root.transform;
             if (parent != null)
             {
                 rt.parentTransform = parent;
                 parent.children.Add(rt);
-                rt.localPosition = st.localPosition;
-                rt.localRotation = st.localRotation;
             }
             else
             {
-                rt.localPosition = placed ? position : st.position;
-                rt.localRotation = placed ? rotation : st.rotation;
+                rt.localPosition = placed ? position : source.transform.position;
+                if (placed)
+                {
+                    rt.rotation = rotation;
+                }
             }
             Runtime.WakeTree(root);
             return original is GameObject ? (T)(Object)root : (T)map[original];
@@ -53,11 +49,10 @@ namespace UnityEngine
             var copy = new GameObject(source.name);
             copy.activeSelfFlag = source.activeSelfFlag;
             copy.tag = source.tag;
-            copy.layer = source.layer;
             map[source] = copy;
             map[source.transform] = copy.transform;
             copy.transform.localPosition = source.transform.localPosition;
-            copy.transform.localRotation = source.transform.localRotation;
+            copy.transform.rotation = source.transform.rotation;
             copy.transform.localScale = source.transform.localScale;
             foreach (Component c in source.components.ToArray())
             {

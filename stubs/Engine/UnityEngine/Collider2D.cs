@@ -44,11 +44,23 @@ namespace UnityEngine
             }
         }
 
-        public Bounds bounds => new Bounds(WorldCenter, HalfExtents * 2f);
+        internal Rigidbody2D attachedRigidbody
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parentTransform)
+                {
+                    Rigidbody2D body = t.gameObject.GetComponent<Rigidbody2D>();
+                    if (body != null)
+                    {
+                        return body;
+                    }
+                }
+                return null;
+            }
+        }
 
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>(true);
-
-        public bool OverlapPoint(Vector2 point)
+        internal bool OverlapPoint(Vector2 point)
         {
             Vector2 d = point - WorldCenter;
             if (IsCircle)

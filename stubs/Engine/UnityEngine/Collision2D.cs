@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Collision2D: the other collider of a collision.
+// Stand-in for UnityEngine.Collision2D: the colliders of a collision.
 namespace UnityEngine
 {
     public class Collision2D
@@ -11,8 +11,5 @@ namespace UnityEngine
 
         public Collider2D collider { get; }
         public Collider2D otherCollider { get; }
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
     }
 }

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Component: owner GameObject, lifecycle state, component queries.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -18,23 +16,13 @@ namespace UnityEngine
 
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
-        public bool CompareTag(string tag) => owner.CompareTag(tag);
+        public bool CompareTag(string tag) => owner.tag == tag;
 
         public T GetComponent<T>() => owner.GetComponent<T>();
 
-        public Component GetComponent(Type type) => owner.GetComponent(type);
-
-        public Component GetComponent(string type) => owner.GetComponent(type);
-
         public bool TryGetComponent<T>(out T component) => owner.TryGetComponent(out component);
 
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
-
-        public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => owner.GetComponentsInChildren<T>(includeInactive);
-
-        public T GetComponentInParent<T>(bool includeInactive = false) => owner.GetComponentInParent<T>(includeInactive);
 
         internal virtual string DumpInfo() => null;
     }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal static readonly List<Coroutine> running = new List<Coroutine>();
 
@@ -15,8 +15,7 @@ namespace UnityEngine
         private float resumeTime;
         private bool endOfFrame;
         private AsyncOperation operation;
-        private Coroutine inner;
-        internal bool done;
+        private bool done;
 
         private Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -26,10 +25,6 @@ namespace UnityEngine
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine == null)
-            {
-                throw new NullReferenceException("routine is null");
-            }
             if (Object.IsNull(owner) || !owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner?.name + "' is inactive!");
@@ -70,7 +65,7 @@ namespace UnityEngine
         }
 
         private bool Ready => !endOfFrame && Time.frameCount >= resumeFrame && Time.time + 1e-4f >= resumeTime
-            && (operation == null || operation.isDone) && (inner == null || inner.done);
+            && (operation == null || operation.isDone);
 
         private void Advance()
         {
@@ -101,7 +96,6 @@ namespace UnityEngine
                 resumeFrame = Time.frameCount + 1;
                 resumeTime = 0f;
                 operation = null;
-                inner = null;
                 switch (y)
                 {
                     case IEnumerator nested:
@@ -115,9 +109,6 @@ namespace UnityEngine
                         break;
                     case AsyncOperation op:
                         operation = op;
-                        break;
-                    case Coroutine co:
-                        inner = co;
                         break;
                 }
                 return;

@@ -9,25 +9,14 @@ namespace UnityEngine
 
         public static void Log(object message) => Engine.Print("[log] " + Text(message));
 
-        public static void Log(object message, Object context) => Log(message);
-
         public static void LogWarning(object message) => Engine.Print("[warning] " + Text(message));
-
-        public static void LogWarning(object message, Object context) => LogWarning(message);
 
         public static void LogError(object message) => Engine.Print("[error] " + Text(message));
 
-        public static void LogError(object message, Object context) => LogError(message);
-
-        public static void LogException(Exception exception)
+        internal static void LogException(Exception exception)
         {
-            string at = null;
-            foreach (string line in (exception.StackTrace ?? "").Split('\n'))
-            {
-                at = line.Trim();
-                break;
-            }
-            Engine.Print("[error] " + exception.GetType().Name + ": " + exception.Message + (string.IsNullOrEmpty(at) ? "" : " (" + at + ")"));
+            string at = (exception.StackTrace ?? "").Split('\n')[0].Trim();
+            Engine.Print("[error] " + exception.GetType().Name + ": " + exception.Message + (at.Length == 0 ? "" : " (" + at + ")"));
         }
     }
 }

@@ -33,7 +33,7 @@ namespace UnityEngine
             Runtime.mainThread = Thread.CurrentThread;
             Runtime.syncContext = Runtime.syncContext ?? new EngineSynchronizationContext();
             SynchronizationContext.SetSynchronizationContext(Runtime.syncContext);
-            Runtime.RunInitializers(RuntimeInitializeLoadType.BeforeSceneLoad);
+            Runtime.RunInitializers();
             Runtime.RequestScene(firstScene);
             if (Runtime.pendingScene != null)
             {
@@ -41,7 +41,6 @@ namespace UnityEngine
                 Runtime.LoadSceneNow(firstScene);
                 Runtime.holdPendingScene = true;
             }
-            Runtime.RunInitializers(RuntimeInitializeLoadType.AfterSceneLoad);
         }
 
         public static void Step() => Runtime.Step();

@@ -14,10 +14,6 @@ namespace UnityEngine
             queue.Enqueue((d, state));
         }
 
-        public override void Send(SendOrPostCallback d, object state) => d(state);
-
-        public override SynchronizationContext CreateCopy() => this;
-
         internal void Drain()
         {
             for (int n = queue.Count; n > 0 && queue.TryDequeue(out var item); n--)
@@ -33,11 +29,6 @@ namespace UnityEngine
             }
         }
 
-        internal void Clear()
-        {
-            while (queue.TryDequeue(out _))
-            {
-            }
-        }
+        internal void Clear() => queue.Clear();
     }
 }

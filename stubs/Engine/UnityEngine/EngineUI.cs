@@ -25,14 +25,11 @@ namespace UnityEngine
                 }
                 return;
             }
-            foreach (Component component in go.GetComponentsInChildren<Component>(true))
+            IPointerClickHandler handler = go.GetComponent<IPointerClickHandler>();
+            if (handler != null && go.activeInHierarchy)
             {
-                IPointerClickHandler handler = component as IPointerClickHandler;
-                if (handler != null && component.gameObject == go && go.activeInHierarchy)
-                {
-                    handler.OnPointerClick(PointerAt(go));
-                    return;
-                }
+                handler.OnPointerClick(PointerAt(go));
+                return;
             }
             PressAt(ColliderCenter(go));
         }

@@ -9,76 +9,39 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true;
         internal bool persistent;
-        private readonly Transform ownTransform;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
             Runtime.CheckMainThread();
             this.name = name;
-            ownTransform = new Transform();
-            Runtime.Attach(this, ownTransform);
+            transform = new Transform();
+            Runtime.Attach(this, transform);
             Runtime.objects.Add(this);
         }
 
-        public Transform transform => ownTransform;
+        public Transform transform { get; }
 
         public GameObject gameObject => this;
 
         public string tag { get; set; } = "Untagged";
 
-        public int layer { get; set; }
-
         public bool activeSelf => activeSelfFlag;
 
-        public bool activeInHierarchy => !destroyed && activeSelfFlag && (ownTransform.parentTransform == null || ownTransform.parentTransform.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => !destroyed && activeSelfFlag && (transform.parentTransform == null || transform.parentTransform.gameObject.activeInHierarchy);
 
         public void SetActive(bool value) => Runtime.SetActive(this, value);
 
-        public bool CompareTag(string tag) => this.tag == tag;
-
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
-        public Component AddComponent(Type componentType) => Runtime.AddComponent(this, componentType);
+        public T AddComponent<T>() where T : Component => (T)Runtime.AddComponent(this, typeof(T));
 
         public T GetComponent<T>()
         {
-            foreach (Component c in components)
-            {
-                if (c is T t && !c.destroyed)
-                {
-                    return t;
-                }
-            }
-            return default(T);
+            T[] all = GetComponents<T>();
+            return all.Length > 0 ? all[0] : default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-            {
-                if (type.IsInstanceOfType(c) && !c.destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
+        public Component GetComponent(Type type) => components.Find(c => type.IsInstanceOfType(c) && !c.destroyed);
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-            {
-                if ((c.GetType().Name == type || c.GetType().FullName == type) && !c.destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
+        public Component GetComponent(string type) => components.Find(c => c.GetType().Name == type && !c.destroyed);
 
         public bool TryGetComponent<T>(out T component)
         {
@@ -99,12 +62,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
@@ -123,22 +80,6 @@ namespace UnityEngine
             {
                 Collect(child.gameObject, includeInactive, list);
             }
-        }
-
-        public T GetComponentInParent<T>(bool includeInactive = false)
-        {
-            for (Transform t = transform; t != null; t = t.parentTransform)
-            {
-                if (includeInactive || t.gameObject.activeInHierarchy)
-                {
-                    T c = t.gameObject.GetComponent<T>();
-                    if (c != null)
-                    {
-                        return c;
-                    }
-                }
-            }
-            return default(T);
         }
     }
 }

@@ -9,8 +9,6 @@ namespace UnityEngine
 
         public static bool GetMouseButtonUp(int button) => button == 0 && Engine.MouseUpFrame == Time.frameCount;
 
-        public static bool GetMouseButton(int button) => button == 0 && Time.frameCount >= Engine.MouseDownFrame && Time.frameCount < Engine.MouseUpFrame;
-
         public static bool GetKeyDown(KeyCode key) => Engine.KeyDownFrames.TryGetValue(key, out int frame) && frame == Time.frameCount;
 
         public static bool GetKey(KeyCode key) => Engine.KeysHeld.Contains(key) || GetKeyDown(key);

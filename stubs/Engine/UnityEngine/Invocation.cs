@@ -1,5 +1,4 @@
 // Stand-in for MonoBehaviour.Invoke/InvokeRepeating scheduling (engine-internal).
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -10,7 +9,6 @@ namespace UnityEngine
         internal static readonly List<Invocation> pending = new List<Invocation>();
 
         private MonoBehaviour owner;
-        private string name;
         private MethodInfo method;
         private float due;
         private float repeat;
@@ -19,31 +17,25 @@ namespace UnityEngine
 
         internal static void Add(MonoBehaviour owner, string methodName, float time, float repeatRate)
         {
-            MethodInfo method = null;
-            for (Type t = owner.GetType(); t != null && method == null; t = t.BaseType)
-            {
-                method = t.GetMethod(methodName, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-            }
+            MethodInfo method = Messages.Find(owner.GetType(), methodName);
             if (method == null)
             {
                 Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + methodName + " couldn't be called.");
                 return;
             }
-            pending.Add(new Invocation { owner = owner, name = methodName, method = method, due = Time.time + time, repeat = repeatRate, frame = Time.frameCount });
+            pending.Add(new Invocation { owner = owner, method = method, due = Time.time + time, repeat = repeatRate, frame = Time.frameCount });
         }
 
-        internal static void Cancel(MonoBehaviour owner, string methodName)
+        internal static void Cancel(MonoBehaviour owner)
         {
             foreach (Invocation inv in pending)
             {
-                if (inv.owner == (object)owner && (methodName == null || inv.name == methodName))
+                if (inv.owner == (object)owner)
                 {
                     inv.cancelled = true;
                 }
             }
         }
-
-        internal static bool IsPending(MonoBehaviour owner, string methodName) => pending.Exists(inv => !inv.cancelled && inv.owner == (object)owner && inv.name == methodName);
 
         internal static void RunAll()
         {

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.JsonUtility: fields-only JSON as Unity does it, over System.Text.Json's reader and writer.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -17,14 +16,9 @@ namespace UnityEngine
 
         public static string ToJson(object obj)
         {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
             if (obj == null)
                 return "";
-            var options = new JsonWriterOptions { Indented = prettyPrint, IndentSize = 4, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+            var options = new JsonWriterOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
             using (var stream = new MemoryStream())
             {
                 using (var writer = new Utf8JsonWriter(stream, options))
@@ -35,17 +29,11 @@ namespace UnityEngine
 
         public static T FromJson<T>(string json)
         {
-            object result = FromJson(json, typeof(T));
-            return result == null ? default(T) : (T)result;
-        }
-
-        public static object FromJson(string json, Type type)
-        {
             if (string.IsNullOrEmpty(json))
-                return null;
+                return default(T);
             var options = new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip };
             using (var doc = JsonDocument.Parse(json, options))
-                return Read(doc.RootElement, type, null);
+                return (T)Read(doc.RootElement, typeof(T), null);
         }
 
         /// <summary>
@@ -66,23 +54,15 @@ namespace UnityEngine
         {
             if (t.IsPrimitive || t.IsEnum || t == typeof(string))
                 return true;
-            if (IsList(t))
-                return Serializable(ElementType(t));
+            if (IsArray(t))
+                return Serializable(t.GetElementType());
             if (typeof(Delegate).IsAssignableFrom(t) || typeof(Object).IsAssignableFrom(t) || t.IsAbstract || t.IsInterface
                 || (t.Namespace ?? "").StartsWith("System"))
                 return false;
             return (t.Attributes & TypeAttributes.Serializable) != 0 || (t.IsValueType && t.Namespace == "UnityEngine");
         }
 
-        private static bool IsList(Type t)
-        {
-            return (t.IsArray && t.GetArrayRank() == 1) || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>));
-        }
-
-        private static Type ElementType(Type t)
-        {
-            return t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-        }
+        private static bool IsArray(Type t) => t.IsArray && t.GetArrayRank() == 1;
 
         private static object Create(Type t)
         {
@@ -115,18 +95,14 @@ namespace UnityEngine
                 w.WriteBooleanValue((bool)v);
             else if (t == typeof(float))
                 w.WriteNumberValue((float)v);
-            else if (t == typeof(double))
-                w.WriteNumberValue((double)v);
-            else if (t == typeof(ulong))
-                w.WriteNumberValue((ulong)v);
             else if (t.IsPrimitive)
                 w.WriteNumberValue(Convert.ToInt64(v));
-            else if (IsList(t))
+            else if (IsArray(t))
             {
                 w.WriteStartArray();
                 if (v != null)
-                    foreach (object item in (IList)v)
-                        Write(w, item, ElementType(t));
+                    foreach (object item in (Array)v)
+                        Write(w, item, t.GetElementType());
                 w.WriteEndArray();
             }
             else
@@ -151,22 +127,16 @@ namespace UnityEngine
                 object n = e.TryGetInt64(out l) ? Convert.ChangeType(l, nt) : Convert.ChangeType(e.GetDouble(), nt);
                 return t.IsEnum ? Enum.ToObject(t, n) : n;
             }
-            if (IsList(t))
+            if (IsArray(t))
             {
                 if (e.ValueKind != JsonValueKind.Array)
                     return current;
-                Type et = ElementType(t);
-                IList list = t.IsArray ? Array.CreateInstance(et, e.GetArrayLength()) : (IList)Activator.CreateInstance(t);
+                Type et = t.GetElementType();
+                Array array = Array.CreateInstance(et, e.GetArrayLength());
                 int i = 0;
                 foreach (var item in e.EnumerateArray())
-                {
-                    object value = Read(item, et, et.IsValueType ? Activator.CreateInstance(et) : null);
-                    if (t.IsArray)
-                        list[i++] = value;
-                    else
-                        list.Add(value);
-                }
-                return list;
+                    array.SetValue(Read(item, et, et.IsValueType ? Activator.CreateInstance(et) : null), i++);
+                return array;
             }
             if (e.ValueKind != JsonValueKind.Object)
                 return current;

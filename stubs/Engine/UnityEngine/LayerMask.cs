@@ -1,12 +1,7 @@
-// Stand-in for UnityEngine.LayerMask: layer bit mask value.
+// Stand-in for UnityEngine.LayerMask: a serialized field type only (no layers here).
 namespace UnityEngine
 {
     public struct LayerMask
     {
-        public int value { get; set; }
-
-        public static implicit operator int(LayerMask mask) => mask.value;
-
-        public static implicit operator LayerMask(int intVal) => new LayerMask { value = intVal };
     }
 }

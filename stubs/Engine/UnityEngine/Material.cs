@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Material: shader, colour, texture offset and named float properties.
+// Stand-in for UnityEngine.Material: shader, texture offset and named float properties.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -12,54 +12,27 @@ namespace UnityEngine
         public Material(Shader shader)
         {
             this.shader = shader;
-            color = Color.white;
-            name = shader != null ? shader.name : "";
         }
 
-        public Material(Material source)
+        internal Material(Material source)
         {
             shader = source.shader;
-            color = source.color;
             mainTextureOffset = source.mainTextureOffset;
             floats = new Dictionary<string, float>(source.floats);
-            name = source.name;
         }
 
-        public Shader shader { get; set; }
-
-        public Color color { get; set; }
+        public Shader shader { get; }
 
         public Vector2 mainTextureOffset { get; set; }
 
-        public void SetFloat(string name, float value)
-        {
-            floats[name] = value;
-        }
+        public void SetFloat(string name, float value) => floats[name] = value;
 
-        public float GetFloat(string name)
-        {
-            float value;
-            return floats.TryGetValue(name, out value) ? value : 0f;
-        }
+        public float GetFloat(string name) => floats.TryGetValue(name, out float value) ? value : 0f;
 
-        public bool HasProperty(string name)
-        {
-            return floats.ContainsKey(name) || name == "_Color" || name == "_MainTex";
-        }
+        internal string FloatsInfo() => string.Join(" ", floats.OrderBy(p => p.Key, System.StringComparer.Ordinal).Select(p => p.Key + "=" + Num(p.Value)));
 
-        internal string FloatsInfo()
-        {
-            return string.Join(" ", floats.OrderBy(p => p.Key, System.StringComparer.Ordinal).Select(p => p.Key + "=" + Num(p.Value)));
-        }
+        internal static string Num(float value) => value.ToString("0.00", CultureInfo.InvariantCulture);
 
-        internal static string Num(float value)
-        {
-            return value.ToString("0.00", CultureInfo.InvariantCulture);
-        }
-
-        internal static string Rgba(Color c)
-        {
-            return "(" + Num(c.r) + "," + Num(c.g) + "," + Num(c.b) + "," + Num(c.a) + ")";
-        }
+        internal static string Rgba(Color c) => "(" + Num(c.r) + "," + Num(c.g) + "," + Num(c.b) + "," + Num(c.a) + ")";
     }
 }

@@ -21,12 +21,6 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Invocation.Add(this, methodName, time, repeatRate);
 
-        public void CancelInvoke() => Invocation.Cancel(this, null);
-
-        public void CancelInvoke(string methodName) => Invocation.Cancel(this, methodName);
-
-        public bool IsInvoking(string methodName) => Invocation.IsPending(this, methodName);
-
-        public static void print(object message) => Debug.Log(message);
+        public void CancelInvoke() => Invocation.Cancel(this);
     }
 }

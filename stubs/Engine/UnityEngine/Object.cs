@@ -1,25 +1,17 @@
-// Stand-in for UnityEngine.Object: identity, name, destroyed-equals-null, Instantiate/Destroy entry points.
-using System;
-using System.Collections.Generic;
-
+// Stand-in for UnityEngine.Object: name, destroyed-equals-null, Instantiate/Destroy entry points.
 namespace UnityEngine
 {
     public class Object
     {
-        private static int nextId;
-        private int id = ++nextId;
-        private string objectName;
         internal bool destroyed;
 
-        public virtual string name { get { return objectName; } set { objectName = value; } }
+        public virtual string name { get; set; }
 
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() => id;
-
         public override bool Equals(object other) => ReferenceEquals(this, other);
 
-        public override int GetHashCode() => id;
+        public override int GetHashCode() => base.GetHashCode();
 
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
@@ -37,14 +29,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        internal Object CloneAsset()
-        {
-            var copy = (Object)MemberwiseClone();
-            copy.id = ++nextId;
-            copy.objectName = objectName + "(Clone)";
-            return copy;
-        }
-
         public static T Instantiate<T>(T original) where T : Object => Cloner.Clone(original, null, false, Vector3.zero, Quaternion.identity);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Cloner.Clone(original, null, true, position, rotation);
@@ -57,14 +41,7 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object obj) => Runtime.DestroyNow(obj);
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (!IsNull(go))
-            {
-                go.transform.root.gameObject.persistent = true;
-            }
-        }
+        public static void DontDestroyOnLoad(Object target) => ((GameObject)target).persistent = true;
 
         public static T FindAnyObjectByType<T>() where T : Object
         {
@@ -73,10 +50,6 @@ namespace UnityEngine
                 if (c is T t)
                 {
                     return t;
-                }
-                if (typeof(T) == typeof(GameObject))
-                {
-                    return c.gameObject as T;
                 }
             }
             return null;

@@ -3,61 +3,26 @@ namespace UnityEngine
 {
     public sealed class ParticleSystem : Component
     {
-        [SerializeField] private float m_Duration = 1f;
-        [SerializeField] private bool m_PlayOnAwake = true;
         [System.NonSerialized] private bool playing;
         [System.NonSerialized] private float elapsed;
 
-        public float duration
-        {
-            get { return m_Duration; }
-            set { m_Duration = value; }
-        }
+        public float duration { get; set; } = 1f;
 
-        public bool playOnAwake
+        public bool IsAlive()
         {
-            get { return m_PlayOnAwake; }
-            set { m_PlayOnAwake = value; }
-        }
-
-        public bool isPlaying
-        {
-            get { return playing; }
-        }
-
-        public void Play()
-        {
-            playing = true;
-            elapsed = 0f;
-        }
-
-        public void Stop()
-        {
-            playing = false;
-        }
-
-        public bool IsAlive(bool withChildren = true)
-        {
-            if (playing || !withChildren)
+            foreach (ParticleSystem system in GetComponentsInChildren<ParticleSystem>())
             {
-                return playing;
-            }
-            foreach (ParticleSystem child in GetComponentsInChildren<ParticleSystem>())
-            {
-                if (child.playing)
+                if (system.playing)
                 {
                     return true;
                 }
             }
-            return false;
+            return playing;
         }
 
         private void Awake()
         {
-            if (m_PlayOnAwake)
-            {
-                Play();
-            }
+            playing = true;
         }
 
         private void Update()
@@ -65,13 +30,10 @@ namespace UnityEngine
             if (playing)
             {
                 elapsed += Time.deltaTime;
-                playing = elapsed < m_Duration;
+                playing = elapsed < duration;
             }
         }
 
-        internal override string DumpInfo()
-        {
-            return playing ? "alive" : "done";
-        }
+        internal override string DumpInfo() => playing ? "alive" : "done";
     }
 }

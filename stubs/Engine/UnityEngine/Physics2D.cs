@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         private static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
-        public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
+        internal static readonly Vector2 gravity = new Vector2(0, -9.81f);
 
         private static List<Collider2D> ActiveColliders()
         {
@@ -22,15 +22,11 @@ namespace UnityEngine
             return list;
         }
 
-        public static Collider2D OverlapPoint(Vector2 point)
-        {
-            Collider2D[] all = OverlapPointAll(point);
-            return all.Length > 0 ? all[0] : null;
-        }
+        public static Collider2D OverlapPoint(Vector2 point) => ActiveColliders().Find(c => c.OverlapPoint(point));
 
         public static Collider2D[] OverlapPointAll(Vector2 point) => ActiveColliders().FindAll(c => c.OverlapPoint(point)).ToArray();
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => new RaycastHit2D(OverlapPoint(origin), origin);
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => new RaycastHit2D(OverlapPoint(origin));
 
         internal static void ClearContacts() => contacts.Clear();
 

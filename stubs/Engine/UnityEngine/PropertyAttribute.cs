@@ -3,9 +3,8 @@ using System;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    [AttributeUsage(AttributeTargets.Field)]
     public abstract class PropertyAttribute : Attribute
     {
-        public int order { get; set; }
     }
 }

@@ -9,8 +9,6 @@ namespace UnityEngine
 
         public static int GetQualityLevel() => level;
 
-        public static void SetQualityLevel(int index) => SetQualityLevel(index, true);
-
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) => level = Mathf.Clamp(index, 0, names.Length - 1);
+        public static void SetQualityLevel(int index) => level = Mathf.Clamp(index, 0, names.Length - 1);
     }
 }

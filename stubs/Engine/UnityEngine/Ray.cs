@@ -6,14 +6,10 @@ namespace UnityEngine
         public Ray(Vector3 origin, Vector3 direction)
         {
             this.origin = origin;
-            this.direction = direction.normalized;
+            this.direction = direction;
         }
 
-        public Vector3 origin { get; set; }
-        public Vector3 direction { get; set; }
-
-        public Vector3 GetPoint(float distance) => origin + direction * distance;
-
-        public override string ToString() => "Origin: " + origin + ", Dir: " + direction;
+        public Vector3 origin { get; }
+        public Vector3 direction { get; }
     }
 }

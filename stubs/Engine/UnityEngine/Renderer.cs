@@ -5,23 +5,16 @@ namespace UnityEngine
     {
         private static Material s_DefaultMaterial;
 
-        [SerializeField] private bool m_Enabled = true;
-        [SerializeField] private Material m_Material;
-        [SerializeField] private int m_SortingOrder;
-        [SerializeField] private string m_SortingLayerName = "Default";
+        private Material m_Material;
         [System.NonSerialized] private Material instance;
 
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
-        }
+        public bool enabled { get; set; } = true;
 
-        public Material sharedMaterial
-        {
-            get { return m_Material != null ? m_Material : DefaultMaterial; }
-            set { m_Material = value; }
-        }
+        public int sortingOrder { get; set; }
+
+        public string sortingLayerName { get; set; } = "Default";
+
+        private Material sharedMaterial => m_Material ?? (s_DefaultMaterial ??= new Material(Shader.Find("Sprites/Default")));
 
         public Material material
         {
@@ -41,33 +34,9 @@ namespace UnityEngine
             }
         }
 
-        public int sortingOrder
-        {
-            get { return m_SortingOrder; }
-            set { m_SortingOrder = value; }
-        }
-
-        public string sortingLayerName
-        {
-            get { return m_SortingLayerName; }
-            set { m_SortingLayerName = value; }
-        }
-
-        private static Material DefaultMaterial
-        {
-            get
-            {
-                if (s_DefaultMaterial == null)
-                {
-                    s_DefaultMaterial = new Material(Shader.Find("Sprites/Default"));
-                }
-                return s_DefaultMaterial;
-            }
-        }
-
         internal override string DumpInfo()
         {
-            return ("order=" + m_SortingOrder + (m_Enabled ? "" : " disabled") + " " + sharedMaterial.FloatsInfo()).TrimEnd();
+            return ("order=" + sortingOrder + (enabled ? "" : " disabled") + " " + sharedMaterial.FloatsInfo()).TrimEnd();
         }
     }
 }

@@ -5,7 +5,5 @@ namespace UnityEngine
     {
         public int width { get; set; }
         public int height { get; set; }
-
-        public override string ToString() => width + " x " + height;
     }
 }

@@ -21,8 +21,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Object asset;
-                if (!loaded.TryGetValue(file, out asset) || asset == null)
+                if (!loaded.TryGetValue(file, out Object asset))
                 {
                     asset = ext == ".wav" ? LoadWav(file) : new TextAsset(File.ReadAllText(file));
                     asset.name = Path.GetFileNameWithoutExtension(file);

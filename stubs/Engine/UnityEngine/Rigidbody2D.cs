@@ -1,4 +1,6 @@
 // Stand-in for UnityEngine.Rigidbody2D: velocity, gravity and forces integrated each physics step.
+using System;
+
 namespace UnityEngine
 {
     public class Rigidbody2D : Component
@@ -8,7 +10,7 @@ namespace UnityEngine
 
         public Vector2 velocity { get; set; }
         public float gravityScale { get; set; } = 1f;
-        public float mass { get; set; } = 1f;
+        public float mass { get; } = 1f;
         public bool isKinematic { get; set; }
         public bool simulated { get; set; } = true;
 
@@ -18,7 +20,7 @@ namespace UnityEngine
             set
             {
                 angle = value;
-                transform.rotation = Quaternion.Euler(0, 0, value);
+                transform.rotation = new Quaternion(0, 0, (float)Math.Sin(value * Math.PI / 360), (float)Math.Cos(value * Math.PI / 360));
             }
         }
 

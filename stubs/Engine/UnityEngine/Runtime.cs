@@ -37,22 +37,9 @@ namespace UnityEngine
             var list = new List<Component>();
             foreach (GameObject root in Roots())
             {
-                CollectActive(root, list);
+                list.AddRange(root.GetComponentsInChildren<Component>());
             }
             return list;
-        }
-
-        private static void CollectActive(GameObject go, List<Component> list)
-        {
-            if (!go.activeSelfFlag)
-            {
-                return;
-            }
-            list.AddRange(go.components);
-            foreach (Transform child in go.transform.children.ToArray())
-            {
-                CollectActive(child.gameObject, list);
-            }
         }
 
         private static bool IsEnabled(Component c) => !(c is Behaviour b) || b.enabledFlag;
@@ -65,23 +52,11 @@ namespace UnityEngine
 
         internal static Component AddComponent(GameObject go, Type type)
         {
-            if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
-            {
-                Debug.LogError("AddComponent: '" + type + "' is not a concrete Component type");
-                return null;
-            }
-            if (type == typeof(Transform))
-            {
-                return go.transform;
-            }
             foreach (RequireComponent req in type.GetCustomAttributes<RequireComponent>(true))
             {
-                foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                if (!req.type.IsAbstract && go.GetComponent(req.type) == null)
                 {
-                    if (needed != null && !needed.IsAbstract && go.GetComponent(needed) == null)
-                    {
-                        AddComponent(go, needed);
-                    }
+                    AddComponent(go, req.type);
                 }
             }
             var c = (Component)Activator.CreateInstance(type, true);
@@ -151,33 +126,24 @@ namespace UnityEngine
             }
         }
 
-        internal static void WakeAll()
-        {
-            foreach (GameObject root in Roots())
-            {
-                WakeTree(root);
-            }
-        }
-
         internal static void SetActive(GameObject go, bool value)
         {
-            if (go.activeSelfFlag == value)
-            {
-                return;
-            }
             bool was = go.activeInHierarchy;
             go.activeSelfFlag = value;
+            Refresh(go, was);
+        }
+
+        /// <summary>Wakes or puts to sleep an object whose active-in-hierarchy state changed from was.</summary>
+        internal static void Refresh(GameObject go, bool was)
+        {
             bool now = go.activeInHierarchy;
-            if (was != now)
+            if (was && !now)
             {
-                if (now)
-                {
-                    WakeTree(go);
-                }
-                else
-                {
-                    SleepTree(go);
-                }
+                SleepTree(go);
+            }
+            else if (!was && now)
+            {
+                WakeTree(go);
             }
         }
 
@@ -204,36 +170,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void Reparent(Transform t, Transform parent, bool worldPositionStays)
-        {
-            if (parent != null && parent.IsChildOf(t))
-            {
-                Debug.LogError("Cannot make '" + t.name + "' a child of its own descendant");
-                return;
-            }
-            GameObject go = t.gameObject;
-            bool was = go.activeInHierarchy;
-            Vector3 pos = t.position;
-            Vector3 scale = t.lossyScale;
-            t.parentTransform?.children.Remove(t);
-            t.parentTransform = parent;
-            parent?.children.Add(t);
-            if (worldPositionStays)
-            {
-                t.position = pos;
-                t.SetWorldScale(scale);
-            }
-            bool now = go.activeInHierarchy;
-            if (was && !now)
-            {
-                SleepTree(go);
-            }
-            else if (!was && now)
-            {
-                WakeTree(go);
-            }
-        }
-
         internal static void Destroy(Object obj, float t)
         {
             if (Object.IsNull(obj))
@@ -256,21 +192,15 @@ namespace UnityEngine
             {
                 return;
             }
-            switch (obj)
+            if (obj is GameObject go)
             {
-                case GameObject go:
-                    DestroyObject(go);
-                    break;
-                case Transform _:
-                    Debug.LogError("Destroying the transform component is not allowed.");
-                    break;
-                case Component c:
-                    DestroyComponent(c);
-                    c.owner.components.Remove(c);
-                    break;
-                default:
-                    obj.destroyed = true;
-                    break;
+                DestroyObject(go);
+            }
+            else
+            {
+                var c = (Component)obj;
+                DestroyComponent(c);
+                c.owner.components.Remove(c);
             }
         }
 
@@ -358,15 +288,12 @@ namespace UnityEngine
             }
             activeScene = name;
             building = true;
-            try
+            scenes[name]();
+            building = false;
+            foreach (GameObject root in Roots())
             {
-                scenes[name]();
+                WakeTree(root);
             }
-            finally
-            {
-                building = false;
-            }
-            WakeAll();
             SceneManager.RaiseLoaded(name);
         }
 
@@ -432,7 +359,7 @@ namespace UnityEngine
             syncContext?.Drain();
         }
 
-        internal static void RunInitializers(RuntimeInitializeLoadType when)
+        internal static void RunInitializers()
         {
             foreach (Assembly asm in GameAssemblies())
             {
@@ -453,8 +380,7 @@ namespace UnityEngine
                     }
                     foreach (MethodInfo m in type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        var attr = m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>();
-                        if (attr != null && attr.loadType == when && m.GetParameters().Length == 0 && !m.ContainsGenericParameters)
+                        if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute)))
                         {
                             Messages.Call(null, m, null);
                         }

@@ -1,20 +1,13 @@
-// Stand-in for UnityEngine.RuntimeInitializeOnLoadMethodAttribute: static methods the engine calls at Boot.
+// Stand-in for UnityEngine.RuntimeInitializeOnLoadMethodAttribute: static methods the engine calls at Boot, before the first scene.
 using System;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
+    [AttributeUsage(AttributeTargets.Method)]
     public class RuntimeInitializeOnLoadMethodAttribute : Attribute
     {
-        public RuntimeInitializeOnLoadMethodAttribute() : this(RuntimeInitializeLoadType.AfterSceneLoad)
-        {
-        }
-
         public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType)
         {
-            this.loadType = loadType;
         }
-
-        public RuntimeInitializeLoadType loadType { get; private set; }
     }
 }

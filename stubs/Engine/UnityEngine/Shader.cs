@@ -13,11 +13,9 @@ namespace UnityEngine
 
         public static Shader Find(string name)
         {
-            Shader shader;
-            if (!found.TryGetValue(name, out shader) || shader == null)
+            if (!found.TryGetValue(name, out Shader shader))
             {
-                shader = new Shader();
-                shader.name = name;
+                shader = new Shader { name = name };
                 found[name] = shader;
             }
             return shader;

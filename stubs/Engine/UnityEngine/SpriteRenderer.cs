@@ -3,24 +3,13 @@ namespace UnityEngine
 {
     public class SpriteRenderer : Renderer
     {
-        [SerializeField] private Sprite m_Sprite;
-        [SerializeField] private Color m_Color = Color.white;
+        public Sprite sprite { get; set; }
 
-        public Sprite sprite
-        {
-            get { return m_Sprite; }
-            set { m_Sprite = value; }
-        }
-
-        public Color color
-        {
-            get { return m_Color; }
-            set { m_Color = value; }
-        }
+        public Color color { get; set; } = Color.white;
 
         internal override string DumpInfo()
         {
-            return "sprite=" + (m_Sprite != null ? m_Sprite.name : "none") + " color=" + Material.Rgba(m_Color) + " " + base.DumpInfo();
+            return "sprite=" + (sprite != null ? sprite.name : "none") + " color=" + Material.Rgba(color) + " " + base.DumpInfo();
         }
     }
 }

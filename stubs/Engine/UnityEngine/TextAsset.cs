@@ -8,6 +8,6 @@ namespace UnityEngine
             this.text = text;
         }
 
-        public string text { get; private set; }
+        public string text { get; }
     }
 }

@@ -7,10 +7,8 @@ namespace UnityEngine
         private static double clock;
 
         public static float time { get; private set; }
-        public static float unscaledTime => time;
         public static float deltaTime { get; internal set; } = frameDelta;
-        public static float unscaledDeltaTime => frameDelta;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime => 0.02f;
         public static int frameCount { get; private set; }
 
         internal static void BeginFrame()
@@ -27,7 +25,6 @@ namespace UnityEngine
             clock = 0;
             time = 0f;
             deltaTime = frameDelta;
-            fixedDeltaTime = 0.02f;
         }
     }
 }

@@ -9,55 +9,47 @@ namespace UnityEngine
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
-        private Vector3 localPos;
-        private Quaternion localRot = Quaternion.identity;
-        private Vector3 localScl = Vector3.one;
 
         internal Transform()
         {
         }
 
-        public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+        public Transform parent => parentTransform;
 
         public void SetParent(Transform parent) => SetParent(parent, true);
 
-        public void SetParent(Transform parent, bool worldPositionStays) => Runtime.Reparent(this, parent, worldPositionStays);
+        public void SetParent(Transform parent, bool worldPositionStays)
+        {
+            bool was = gameObject.activeInHierarchy;
+            Vector3 pos = position, scale = lossyScale;
+            parentTransform?.children.Remove(this);
+            parentTransform = parent;
+            parent?.children.Add(this);
+            if (worldPositionStays)
+            {
+                position = pos;
+                localScale = parent == null ? scale : Divide(scale, parent.lossyScale);
+            }
+            Runtime.Refresh(gameObject, was);
+        }
 
-        public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
+        public Vector3 localPosition { get; set; }
 
-        public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
+        public Vector3 localScale { get; set; } = Vector3.one;
 
-        public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-
-        public Quaternion rotation { get { return localRot; } set { localRot = value; } }
+        public Quaternion rotation { get; set; } = Quaternion.identity;
 
         public Vector3 position
         {
-            get { return parentTransform == null ? localPos : parentTransform.position + Vector3.Scale(parentTransform.lossyScale, localPos); }
-            set { localPos = parentTransform == null ? value : Divide(value - parentTransform.position, parentTransform.lossyScale); }
+            get { return parentTransform == null ? localPosition : parentTransform.position + Vector3.Scale(parentTransform.lossyScale, localPosition); }
+            set { localPosition = parentTransform == null ? value : Divide(value - parentTransform.position, parentTransform.lossyScale); }
         }
 
-        public Vector3 lossyScale => parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl);
-
-        internal void SetWorldScale(Vector3 world)
-        {
-            localScl = parentTransform == null ? world : Divide(world, parentTransform.lossyScale);
-        }
+        public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
         private static Vector3 Divide(Vector3 a, Vector3 b) => new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.parentTransform != null)
-                {
-                    t = t.parentTransform;
-                }
-                return t;
-            }
-        }
+        public Transform root => parentTransform == null ? this : parentTransform.root;
 
         public int childCount => children.Count;
 
@@ -65,47 +57,14 @@ namespace UnityEngine
 
         public int GetSiblingIndex() => parentTransform == null ? Runtime.Roots().IndexOf(gameObject) : parentTransform.children.IndexOf(this);
 
-        public void SetSiblingIndex(int index)
-        {
-            if (parentTransform != null)
-            {
-                parentTransform.children.Remove(this);
-                parentTransform.children.Insert(Mathf.Clamp(index, 0, parentTransform.children.Count), this);
-            }
-        }
-
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.parentTransform)
-            {
-                if (t == parent)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        public Transform Find(string n)
-        {
-            foreach (Transform c in children)
-            {
-                if (c.name == n)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
+        public Transform Find(string n) => children.Find(c => c.name == n);
 
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         internal override string DumpInfo()
         {
-            Vector3 p = position;
-            string scale = localScl == Vector3.one ? "" : string.Format(CultureInfo.InvariantCulture, " scale=({0:0.##}, {1:0.##})", localScl.x, localScl.y);
+            Vector3 p = position, s = localScale;
+            string scale = Vector3.Distance(s, Vector3.one) < 1e-5f ? "" : string.Format(CultureInfo.InvariantCulture, " scale=({0:0.##}, {1:0.##})", s.x, s.y);
             return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##})", p.x, p.y) + scale;
         }
     }

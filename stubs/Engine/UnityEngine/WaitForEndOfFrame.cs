@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.WaitForEndOfFrame: resume a coroutine at the end of the frame.
 namespace UnityEngine
 {
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 }

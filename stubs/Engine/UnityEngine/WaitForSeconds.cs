@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.WaitForSeconds: resume a coroutine after scaled game seconds.
 namespace UnityEngine
 {
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 

@@ -58,10 +58,6 @@ namespace SelbeRio.Interface.Navigation
         /// </summary>
         public void ShowLoadingScreenTillNextScene(bool showText)
         {
-            if (loadingScreen != null)
-            {
-                return;
-            }
             requestFrame = Time.frameCount;
             LoadingScreenTextConfig config = LoadingScreenTextConfig.GetConfig();
             loadingScreen = new GameObject("LoadingScreen");

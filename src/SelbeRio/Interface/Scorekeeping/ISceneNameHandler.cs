@@ -1,11 +1,10 @@
 namespace SelbeRio.Interface.Scorekeeping
 {
-    /// <summary>
-    /// Turns a chapter and game number into a scene name and back.
-    /// </summary>
-    public interface ISceneNameHandler
-    {
-        string contruct(int cap, int game);
-        int[] parse(string name);
-    }
+	/// <summary>
+	/// Reads the chapter and game number from a scene name.
+	/// </summary>
+	public interface ISceneNameHandler
+	{
+		int[] parse(string name);
+	}
 }

@@ -1,9 +1,9 @@
 namespace SelbeRio.Interface.Standalone
 {
-    public enum VersionCheckState
-    {
-        OK,
-        NEWER_ON_SERVER,
-        ERROR
-    }
+	public enum VersionCheckState
+	{
+		OK,
+		NEWER_ON_SERVER,
+		ERROR
+	}
 }

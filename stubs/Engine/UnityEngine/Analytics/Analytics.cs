@@ -6,12 +6,9 @@ namespace UnityEngine.Analytics
 {
     public static class Analytics
     {
-        public static AnalyticsResult CustomEvent(string customEventName) => CustomEvent(customEventName, new Dictionary<string, object>());
-
-        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+        public static void CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
-            Engine.Print("[analytics] " + customEventName + " " + JsonSerializer.Serialize(eventData ?? new Dictionary<string, object>()));
-            return AnalyticsResult.Ok;
+            Engine.Print("[analytics] " + customEventName + " " + JsonSerializer.Serialize(eventData));
         }
     }
 }

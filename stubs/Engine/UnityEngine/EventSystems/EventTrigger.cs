@@ -12,23 +12,17 @@ namespace UnityEngine.EventSystems
 
         public class Entry
         {
-            public EventTriggerType eventID = EventTriggerType.PointerClick;
+            public EventTriggerType eventID;
             public TriggerEvent callback = new TriggerEvent();
         }
 
-        private List<Entry> m_Delegates = new List<Entry>();
-
-        public List<Entry> triggers
-        {
-            get { return m_Delegates; }
-            set { m_Delegates = value; }
-        }
+        public List<Entry> triggers { get; } = new List<Entry>();
 
         internal void Send(EventTriggerType id, BaseEventData eventData)
         {
-            foreach (Entry entry in m_Delegates.ToArray())
+            foreach (Entry entry in triggers.ToArray())
             {
-                if (entry.eventID == id && entry.callback != null)
+                if (entry.eventID == id)
                 {
                     entry.callback.Invoke(eventData);
                 }

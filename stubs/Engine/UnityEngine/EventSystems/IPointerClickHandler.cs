@@ -1,11 +1,7 @@
-// Stand-in for UnityEngine.EventSystems.IPointerClickHandler (and its IEventSystemHandler marker).
+// Stand-in for UnityEngine.EventSystems.IPointerClickHandler: components Engine.Click sends OnPointerClick to.
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler
-    {
-    }
-
-    public interface IPointerClickHandler : IEventSystemHandler
+    public interface IPointerClickHandler
     {
         void OnPointerClick(PointerEventData eventData);
     }

@@ -1,22 +1,10 @@
 // Stand-in for UnityEngine.Networking.CertificateHandler: decides on https server certificates (the base rejects all).
-using System;
-
 namespace UnityEngine.Networking
 {
-    public class CertificateHandler : IDisposable
+    public class CertificateHandler
     {
-        protected virtual bool ValidateCertificate(byte[] certificateData)
-        {
-            return false;
-        }
+        protected virtual bool ValidateCertificate(byte[] certificateData) => false;
 
-        internal bool Validate(byte[] certificateData)
-        {
-            return ValidateCertificate(certificateData);
-        }
-
-        public void Dispose()
-        {
-        }
+        internal bool Validate(byte[] certificateData) => ValidateCertificate(certificateData);
     }
 }

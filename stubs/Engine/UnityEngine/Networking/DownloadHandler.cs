@@ -11,19 +11,8 @@ namespace UnityEngine.Networking
         {
         }
 
-        public byte[] data
-        {
-            get { return received; }
-        }
+        public string text => received == null ? "" : Encoding.UTF8.GetString(received);
 
-        public string text
-        {
-            get { return received == null ? "" : Encoding.UTF8.GetString(received); }
-        }
-
-        internal void Receive(byte[] bytes)
-        {
-            received = bytes;
-        }
+        internal void Receive(byte[] bytes) => received = bytes;
     }
 }

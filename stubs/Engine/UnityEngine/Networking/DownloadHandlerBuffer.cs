@@ -3,8 +3,5 @@ namespace UnityEngine.Networking
 {
     public class DownloadHandlerBuffer : DownloadHandler
     {
-        public DownloadHandlerBuffer()
-        {
-        }
     }
 }

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Net.Sockets;
-using System.Security.Authentication;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -13,15 +12,14 @@ namespace UnityEngine.Networking
     {
         public enum Result
         {
-            InProgress,
-            Success,
-            ConnectionError,
-            ProtocolError,
-            DataProcessingError
+            Success = 1,
+            ConnectionError = 2,
+            ProtocolError = 3
         }
 
+        private readonly string url;
+        private readonly string method;
         private readonly Dictionary<string, string> headers = new Dictionary<string, string>();
-        private readonly CancellationTokenSource cancel = new CancellationTokenSource();
         private volatile bool done;
         /// <summary>Requests sent and not yet done: Engine.Run keeps pace with real time while there are any.</summary>
         internal static int inFlight;
@@ -31,10 +29,6 @@ namespace UnityEngine.Networking
             this.url = url;
             this.method = method;
         }
-
-        public string url { get; set; }
-
-        public string method { get; set; }
 
         /// <summary>
         /// Seconds; 0 waits without limit.
@@ -53,10 +47,7 @@ namespace UnityEngine.Networking
 
         public string error { get; private set; }
 
-        public bool isDone
-        {
-            get { return done; }
-        }
+        public bool isDone => done;
 
         public static UnityWebRequest Get(string uri)
         {
@@ -85,8 +76,6 @@ namespace UnityEngine.Networking
 
         public void Dispose()
         {
-            cancel.Cancel();
-            certificateHandler?.Dispose();
         }
 
         private async Task Run()
@@ -116,11 +105,10 @@ namespace UnityEngine.Networking
                             request.Content.Headers.Remove(h.Key);
                             request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
                         }
-                    using (var response = await client.SendAsync(request, cancel.Token))
+                    using (var response = await client.SendAsync(request))
                     {
                         responseCode = (long)response.StatusCode;
-                        byte[] body = await response.Content.ReadAsByteArrayAsync(cancel.Token);
-                        downloadHandler?.Receive(body);
+                        downloadHandler?.Receive(await response.Content.ReadAsByteArrayAsync());
                         if (response.IsSuccessStatusCode)
                             result = Result.Success;
                         else
@@ -141,18 +129,14 @@ namespace UnityEngine.Networking
             Interlocked.Decrement(ref inFlight);
         }
 
-        private string ErrorText(Exception e)
+        private static string ErrorText(Exception e)
         {
             if (e is OperationCanceledException)
-                return cancel.IsCancellationRequested ? "Request aborted" : "Request timeout";
+                return "Request timeout";
             for (var x = e; x != null; x = x.InnerException)
-            {
                 if (x is SocketException s && (s.SocketErrorCode == SocketError.HostNotFound || s.SocketErrorCode == SocketError.TryAgain))
                     return "Cannot resolve destination host";
-                if (x is AuthenticationException)
-                    return "Unable to complete SSL connection";
-            }
-            return e is UriFormatException ? "Invalid URL" : "Cannot connect to destination host";
+            return "Cannot connect to destination host";
         }
     }
 }

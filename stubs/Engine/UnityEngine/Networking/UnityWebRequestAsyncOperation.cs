@@ -3,16 +3,13 @@ namespace UnityEngine.Networking
 {
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
+        private readonly UnityWebRequest request;
+
         internal UnityWebRequestAsyncOperation(UnityWebRequest request)
         {
-            webRequest = request;
+            this.request = request;
         }
 
-        public UnityWebRequest webRequest { get; private set; }
-
-        public override bool isDone
-        {
-            get { return webRequest.isDone; }
-        }
+        public override bool isDone => request.isDone;
     }
 }

@@ -8,8 +8,8 @@ namespace UnityEngine.Networking
             this.data = data;
         }
 
-        public byte[] data { get; private set; }
+        internal byte[] data { get; }
 
-        public string contentType { get; set; }
+        internal string contentType { get; set; }
     }
 }

@@ -9,9 +9,5 @@ namespace UnityEngine.SceneManagement
         }
 
         public string name { get; }
-
-        public bool isLoaded => name == Runtime.activeScene;
-
-        public bool IsValid() => !string.IsNullOrEmpty(name);
     }
 }

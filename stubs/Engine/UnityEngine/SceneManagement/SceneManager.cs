@@ -9,8 +9,6 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName) => Runtime.RequestScene(sceneName);
 
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => Runtime.RequestScene(sceneName);
-
         public static Scene GetActiveScene() => new Scene(Runtime.activeScene);
 
         internal static void RaiseLoaded(string name) => sceneLoaded?.Invoke(new Scene(name), LoadSceneMode.Single);

@@ -5,17 +5,8 @@ namespace UnityEngine.UI
 {
     public class Button : Selectable
     {
-        private UnityEvent m_OnClick = new UnityEvent();
+        public UnityEvent onClick { get; } = new UnityEvent();
 
-        public UnityEvent onClick
-        {
-            get { return m_OnClick; }
-            set { m_OnClick = value; }
-        }
-
-        internal override string DumpInfo()
-        {
-            return "interactable=" + (interactable ? "true" : "false");
-        }
+        internal override string DumpInfo() => "interactable=" + (interactable ? "true" : "false");
     }
 }

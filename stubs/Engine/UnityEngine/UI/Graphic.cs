@@ -5,31 +5,14 @@ namespace UnityEngine.UI
     {
         private static Material s_DefaultMaterial;
 
-        [SerializeField] private Material m_Material;
-        [SerializeField] private Color m_Color = Color.white;
+        private Material m_Material;
 
-        public static Material defaultGraphicMaterial
+        public Material material
         {
-            get
-            {
-                if (s_DefaultMaterial == null)
-                {
-                    s_DefaultMaterial = new Material(Shader.Find("UI/Default"));
-                }
-                return s_DefaultMaterial;
-            }
-        }
-
-        public virtual Material material
-        {
-            get { return m_Material != null ? m_Material : defaultGraphicMaterial; }
+            get { return m_Material ?? (s_DefaultMaterial ??= new Material(Shader.Find("UI/Default"))); }
             set { m_Material = value; }
         }
 
-        public virtual Color color
-        {
-            get { return m_Color; }
-            set { m_Color = value; }
-        }
+        public Color color { get; set; } = Color.white;
     }
 }

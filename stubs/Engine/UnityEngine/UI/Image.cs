@@ -3,9 +3,6 @@ namespace UnityEngine.UI
 {
     public class Image : Graphic
     {
-        internal override string DumpInfo()
-        {
-            return ("color=" + Material.Rgba(color) + " " + material.FloatsInfo()).TrimEnd();
-        }
+        internal override string DumpInfo() => ("color=" + Material.Rgba(color) + " " + material.FloatsInfo()).TrimEnd();
     }
 }

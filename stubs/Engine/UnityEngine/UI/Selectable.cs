@@ -3,12 +3,6 @@ namespace UnityEngine.UI
 {
     public class Selectable : MonoBehaviour
     {
-        [SerializeField] private bool m_Interactable = true;
-
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
+        public bool interactable { get; set; } = true;
     }
 }

@@ -1,53 +1,28 @@
-// Stand-in for UnityEngine.UI.Slider: clamped value; a change of value raises onValueChanged.
+// Stand-in for UnityEngine.UI.Slider: value clamped to 0..1; a change of value raises onValueChanged.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
     public class Slider : Selectable
     {
-        [SerializeField] private float m_MinValue;
-        [SerializeField] private float m_MaxValue = 1f;
-        [SerializeField] private float m_Value;
-        private UnityEvent<float> m_OnValueChanged = new UnityEvent<float>();
-
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; Set(m_Value); }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set { m_MaxValue = value; Set(m_Value); }
-        }
+        private float m_Value;
 
         public float value
         {
             get { return m_Value; }
-            set { Set(value); }
-        }
-
-        public UnityEvent<float> onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
-        private void Set(float input)
-        {
-            float next = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (next == m_Value)
+            set
             {
-                return;
+                float next = Mathf.Clamp(value, 0f, 1f);
+                if (next != m_Value)
+                {
+                    m_Value = next;
+                    onValueChanged.Invoke(next);
+                }
             }
-            m_Value = next;
-            m_OnValueChanged.Invoke(next);
         }
 
-        internal override string DumpInfo()
-        {
-            return "value=" + Material.Num(m_Value);
-        }
+        public UnityEvent<float> onValueChanged { get; } = new UnityEvent<float>();
+
+        internal override string DumpInfo() => "value=" + Material.Num(m_Value);
     }
 }

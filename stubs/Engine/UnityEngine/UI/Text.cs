@@ -3,17 +3,8 @@ namespace UnityEngine.UI
 {
     public class Text : Graphic
     {
-        [SerializeField] private string m_Text = "";
+        public string text { get; set; } = "";
 
-        public virtual string text
-        {
-            get { return m_Text; }
-            set { m_Text = value ?? ""; }
-        }
-
-        internal override string DumpInfo()
-        {
-            return "\"" + m_Text + "\"";
-        }
+        internal override string DumpInfo() => "\"" + text + "\"";
     }
 }

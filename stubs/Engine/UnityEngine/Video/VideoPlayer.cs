@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Video.VideoPlayer: any movie "plays" for 2 s of game time, then raises loopPointReached.
-using System.Collections.Generic;
-
 namespace UnityEngine.Video
 {
     public sealed class VideoPlayer : Behaviour
@@ -9,30 +7,14 @@ namespace UnityEngine.Video
 
         private const float MovieLength = 2f;
 
-        [SerializeField] private string m_Url = "";
-        [SerializeField] private bool m_PlayOnAwake;
-        private readonly Dictionary<ushort, float> volumes = new Dictionary<ushort, float>();
         [System.NonSerialized] private bool playing;
         [System.NonSerialized] private float elapsed;
 
         public event EventHandler loopPointReached;
 
-        public string url
-        {
-            get { return m_Url; }
-            set { m_Url = value; }
-        }
+        public string url { get; set; } = "";
 
-        public bool playOnAwake
-        {
-            get { return m_PlayOnAwake; }
-            set { m_PlayOnAwake = value; }
-        }
-
-        public bool isPlaying
-        {
-            get { return playing; }
-        }
+        public bool isPlaying => playing;
 
         public void Play()
         {
@@ -42,7 +24,7 @@ namespace UnityEngine.Video
             }
             playing = true;
             elapsed = 0f;
-            Engine.Print("[video] play " + m_Url);
+            Engine.Print("[video] play " + url);
         }
 
         public void Stop()
@@ -51,23 +33,9 @@ namespace UnityEngine.Video
             elapsed = 0f;
         }
 
+        /// <summary>The stand-in plays no sound, so the volume has nothing to act on.</summary>
         public void SetDirectAudioVolume(ushort trackIndex, float volume)
         {
-            volumes[trackIndex] = Mathf.Clamp(volume, 0f, 1f);
-        }
-
-        public float GetDirectAudioVolume(ushort trackIndex)
-        {
-            float volume;
-            return volumes.TryGetValue(trackIndex, out volume) ? volume : 1f;
-        }
-
-        private void Awake()
-        {
-            if (m_PlayOnAwake)
-            {
-                Play();
-            }
         }
 
         private void Update()
@@ -81,16 +49,10 @@ namespace UnityEngine.Video
             {
                 playing = false;
                 elapsed = 0f;
-                if (loopPointReached != null)
-                {
-                    loopPointReached(this);
-                }
+                loopPointReached?.Invoke(this);
             }
         }
 
-        internal override string DumpInfo()
-        {
-            return m_Url + (playing ? " playing" : " stopped");
-        }
+        internal override string DumpInfo() => url + (playing ? " playing" : " stopped");
     }
 }

@@ -7,9 +7,8 @@ using SelbeRio.Data;
 namespace SelbeRio.Interface.DRM.Code.Activation
 {
     /// <summary>
-    /// The activation server's answer, as JSON:
-    /// {"activated":true,"error":false,"metadata":"NONE","key":"ABC-DEF-GHI","auth":"machine id",
-    /// "activationID":7,"expires":"2030-01-01T00:00:00Z","signature":"hex"}.
+    /// The activation server's answer, as JSON with the fields below, e.g. a refused key:
+    /// {"activated":false,"error":true,"metadata":"AUTH_FAIL_0","key":"","auth":"","activationID":0,"expires":"","signature":""}.
     /// The signature is Crypto.SignActivation over key|auth|activationID|activated|error|metadata|expires
     /// (booleans as true/false) with ProductConfig ACTIVATION_SECRET.
     /// </summary>
@@ -33,7 +32,6 @@ namespace SelbeRio.Interface.DRM.Code.Activation
         public bool Error { get { return error; } }
         public string Key { get { return key; } }
         public int ActivationID { get { return activationID; } }
-        public string Expires { get { return expires; } }
 
         public ActivationResultMetadata Metadata
         {
@@ -61,22 +59,14 @@ namespace SelbeRio.Interface.DRM.Code.Activation
 
         public static ActivationResult Parse(string json)
         {
-            ActivationResult result = JsonUtility.FromJson<ActivationResult>(json);
-            // An unknown metadata name fails here rather than on first read.
-            Enum.Parse(typeof(ActivationResultMetadata), result.metadata);
-            return result;
+            return JsonUtility.FromJson<ActivationResult>(json);
         }
 
         /// <summary>
-        /// An error answer grants nothing and comes unsigned; every other answer must carry the
-        /// server's signature of its current fields.
+        /// True when signature is the server's signature of the current fields.
         /// </summary>
         public bool Verify()
         {
-            if (error && !activated)
-            {
-                return true;
-            }
             string data = string.Join("|", key, auth, activationID.ToString(CultureInfo.InvariantCulture),
                 activated ? "true" : "false", error ? "true" : "false", metadata, expires);
             return signature == new Crypto().SignActivation(data, ProductConfig.getInstance().ACTIVATION_SECRET);
@@ -99,18 +89,15 @@ namespace SelbeRio.Interface.DRM.Code.Activation
         }
 
         /// <summary>
-        /// The saved result, or a local NO_DATA_LOCAL error when none can be read.
+        /// The saved result, or a local NO_DATA_LOCAL error when none is saved.
         /// </summary>
         public static ActivationResult ReadFromFile()
         {
-            try
-            {
-                return Parse(File.ReadAllText(FilePath));
-            }
-            catch (Exception)
+            if (!File.Exists(FilePath))
             {
                 return CreateNew(true, ActivationResultMetadata.NO_DATA_LOCAL);
             }
+            return Parse(File.ReadAllText(FilePath));
         }
 
         public override string ToString()

@@ -6,7 +6,6 @@ namespace SelbeRio.Interface.DRM.Code.Activation
     /// </summary>
     public enum ActivationResultMetadata
     {
-        NONE,
         AUTH_FAIL_0,
         INTERNET_CHECK_FAIL_LOCAL,
         KEY_FORMAT_FAIL_LOCAL,

@@ -9,7 +9,7 @@ namespace SelbeRio.Interface.DRM.Code.IDProviders
 
         public string APIAuthString { get; }
 
-        public PlatformIDType(string apiAuthString)
+        private PlatformIDType(string apiAuthString)
         {
             APIAuthString = apiAuthString;
         }
