@@ -18,6 +18,7 @@ namespace SelbeRio.Interface
         public GameObject backButton;
         public GameObject restartButton;
         public GameObject continueButton;
+        public GameObject controlUI;
 
         private MovieConfig config;
         private bool ended = false;
@@ -27,6 +28,7 @@ namespace SelbeRio.Interface
             restartButton.SetActive(false);
             continueButton.SetActive(false);
             config = MovieConfig.Consume();
+            controlUI.SetActive(config != null && config.showControlUI);
             if (config == null)
             {
                 skipButton.SetActive(false);
