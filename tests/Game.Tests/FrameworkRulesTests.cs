@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using SelbeRio.Events;
 using SelbeRio.GameUtil;
 using SelbeRio.Visual;
+using Player;
 using UnityEngine;
 using Xunit;
 
@@ -73,12 +74,10 @@ namespace Game.Tests
             Engine.Reset();
             Engine.RegisterScene("MouseRules", () =>
             {
-                GameObject cam = new GameObject("Main Camera");
-                cam.tag = "MainCamera";
-                cam.AddComponent<Camera>();
-                Box("low", 0, 1);
-                Box("top", 0, 2);
-                Box("side", 3, 0);
+                SceneKit.MainCamera();
+                SceneKit.Sprite("low", null, 0, 0, 1);
+                SceneKit.Sprite("top", null, 0, 0, 2);
+                SceneKit.Sprite("side", null, 3, 0, 0);
                 new GameObject("plain").AddComponent<BoxCollider2D>().transform.position = new Vector3(-3, 0, 0);
             });
             Engine.Boot("MouseRules");
@@ -90,14 +89,6 @@ namespace Game.Tests
             MouseEventProccessor.Instance.captureEvents = true;
             MouseEventProccessor.Instance.captureMouseMouveEvents = false;
             return log;
-        }
-
-        private static void Box(string name, float x, int order)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.position = new Vector3(x, 0, 0);
-            go.AddComponent<SpriteRenderer>().sortingOrder = order;
-            go.AddComponent<BoxCollider2D>();
         }
 
         private static void Click(string name)

@@ -143,7 +143,7 @@ namespace UnityEngine
             DG.Tweening.TweenRunner.Clear();
         }
 
-        /// <summary>Real time of the last web request or async continuation: while they run, Run keeps pace with real time.</summary>
+        /// <summary>Real time of the last finished web request or async continuation: Run keeps pace with real time for a second after it, and while requests are in flight.</summary>
         internal static long LastAsyncActivity;
 
         internal static void MoveMouseTo(Vector3 worldPoint)

@@ -68,7 +68,6 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             var operation = new UnityWebRequestAsyncOperation(this);
-            Engine.LastAsyncActivity = Environment.TickCount64;
             Interlocked.Increment(ref inFlight);
             Task.Run(Run);
             return operation;

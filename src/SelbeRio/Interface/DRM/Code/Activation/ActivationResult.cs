@@ -84,7 +84,6 @@ namespace SelbeRio.Interface.DRM.Code.Activation
 
         public void Save()
         {
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonUtility.ToJson(this));
         }
 
