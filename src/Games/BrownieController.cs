@@ -83,6 +83,7 @@ namespace Games
             if (Input.GetMouseButtonDown(0))
             {
                 var side = GetSideFromMousePosition(mousePosition);
+                _sideIndex = side;
                 Move(side);
             }
 

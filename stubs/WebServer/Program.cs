@@ -1,4 +1,4 @@
-// Stand-in for the publisher's servers: `dotnet run --project stubs/WebServer -- PORT [LOGFILE]` serves until killed.
+// Stand-in for the publisher's servers: `dotnet run --project stubs/WebServer -- PORT` serves until killed.
 using System;
 using System.Threading;
 
@@ -9,8 +9,7 @@ namespace WebServer
         public static void Main(string[] args)
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 8090;
-            string log = args.Length > 1 ? args[1] : Environment.GetEnvironmentVariable("WEBSERVER_LOG");
-            using (Server server = Server.Start(port, null, log))
+            using (Server server = Server.Start(port))
             {
                 Console.WriteLine("Serving " + server.Url);
                 Thread.Sleep(Timeout.Infinite);

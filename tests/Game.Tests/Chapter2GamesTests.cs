@@ -60,9 +60,10 @@ namespace Game.Tests
             Assert.DoesNotContain("[audio]", s[4]);
             Assert.Contains(Good, s[5]);
             Assert.Contains("square (3, 0)", s[7]);
-            Assert.Contains("blinkCircleTop (-3, 2)", s[7]);
+            Assert.Contains("blinkCircleBottom (-3, 0)", s[7]);
             Assert.Equal("", Line(s[7], "rightHat"));
             Assert.Contains("rightHat (3, 3)", s[12]);
+            Assert.Contains("blinkCircleTop (-3, 2)", s[12]);
             Assert.Equal("", Line(s[12], "leftHat"));
         }
 
@@ -81,30 +82,31 @@ namespace Game.Tests
         [Fact]
         public void BrownieGiftCollectGame()
         {
-            string[] s = PlayToEnd("c1cap2_6", "wait 1;key DownArrow;wait 3;key UpArrow;wait 0.5;tree;click LaneMiddle;wait 6;tree;" +
-                "wait 11.3;tree;wait 1");
-            Assert.Contains("[log] [Brownie] Brownie hit!", s[3]);
-            Assert.Contains("[scene] c1cap2_6", s[3]);
-            Assert.StartsWith("Brownie (-6, 3.5)", Line(s[6], "Brownie"));
-            Assert.Contains("ProgressBarFill (-2, 4.6) scale=(0, 1)", s[6]);
-            Assert.Contains("[log] [Brownie] Gift collected!", s[8]);
-            Assert.StartsWith("Brownie (-6, 0)", Line(s[9], "Brownie"));
-            Assert.Contains("ProgressBarFill (-2, 4.6) scale=(0.83, 1)", s[9]);
-            Assert.Contains("Brownie collected 3 gifts! GAME DONE!", s[10]);
-            Assert.Contains("Elf (0, -0.33)", s[11]);
-            Assert.Contains("FinalGift2 (1, -2)", s[11]);
-            Assert.Contains("scale=(2.49, 1)", Line(s[11], "ProgressBarFill"));
+            string[] s = PlayToEnd("c1cap2_6", "wait 1;key UpArrow;click LaneMiddle;key DownArrow;wait 3;key UpArrow;wait 0.5;tree;" +
+                "click LaneMiddle;wait 6;tree;wait 11.3;tree;wait 1");
+            Assert.Contains("[log] [Brownie] Brownie hit!", s[5]);
+            Assert.Contains("[scene] c1cap2_6", s[5]);
+            Assert.StartsWith("Brownie (-6, 3.5)", Line(s[8], "Brownie"));
+            Assert.Contains("ProgressBarFill (-2, 4.6) scale=(0, 1)", s[8]);
+            Assert.Contains("[log] [Brownie] Gift collected!", s[10]);
+            Assert.StartsWith("Brownie (-6, 0)", Line(s[11], "Brownie"));
+            Assert.Contains("ProgressBarFill (-2, 4.6) scale=(0.83, 1)", s[11]);
+            Assert.Contains("Brownie collected 3 gifts! GAME DONE!", s[12]);
+            Assert.Contains("Elf (0, -0.33)", s[13]);
+            Assert.Contains("FinalGift2 (1, -2)", s[13]);
+            Assert.Contains("scale=(2.49, 1)", Line(s[13], "ProgressBarFill"));
         }
 
         [Fact]
         public void SkierGame()
         {
-            string[] s = PlayToEnd("c1cap2_7", "wait 4;tree;wait 2;tree;wait 7.1;key Space;tree;wait 8");
+            string[] s = PlayToEnd("c1cap2_7", "wait 10;tree;wait 3;tree;wait 6.8;key Space;tree;wait 8");
             Assert.Contains("[audio] play \"skiing\"", s[0]);
             Assert.Contains(Bad, s[1]);
-            Assert.Contains("fallen (1.3, -2)", s[2]);
-            Assert.StartsWith("Skier (-21, -2)", Line(s[4], "Skier"));
-            Assert.Contains("skiing (-21, -2)", s[4]);
+            Assert.Contains("fallen (29.28, -2)", s[2]);
+            Assert.StartsWith("Skier (8, -2)", Line(s[4], "Skier"));
+            Assert.Contains("skiing (8, -2)", s[4]);
+            Assert.Contains("scale=(0.8, 1)", Line(s[4], "ProgressBarFill"));
             Assert.Contains("[audio] play \"jump\"", s[6]);
             Assert.Contains("jumping (", s[7]);
             Assert.Contains("[log] END GAME!", s[8]);

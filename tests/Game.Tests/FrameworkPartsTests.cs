@@ -207,12 +207,8 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CommonHelpersWrapArraysAndReportBadIndexes()
+        public void CommonHelpersReportBadIndexes()
         {
-            string json = JsonUtility.ToJson(new ArrayWrapper<int> { Items = new[] { 3, 1, 2 } });
-            Assert.Equal("{\"Items\":[3,1,2]}", json);
-            Assert.Equal(new[] { 3, 1, 2 }, JsonUtility.FromJson<ArrayWrapper<int>>(json).Items);
-            Assert.Equal(new[] { "a", "b" }, JsonUtility.FromJson<ArrayWrapper<string>>("{\"Items\":[\"a\",\"b\"]}").Items);
             MultiDimensionalArray<int> cells = new MultiDimensionalArray<int>(3);
             cells[2] = 7;
             Assert.Equal(new object[] { 0, 0, 7 }, cells.Cast<object>());

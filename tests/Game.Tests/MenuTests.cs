@@ -80,11 +80,12 @@ namespace Game.Tests
             Assert.Contains("qualityText (0, 0) [Text(\"Low\")]", Between(output, "click qualityDown", "click settingsApply"));
             PlayerDriver.After(output, "[audio] play \"titlu\" (0.40)", PlayerDriver.After(output, "> hover titlu"));
 
-            string again = PlayerDriver.Play("DRM", "wait 1;click settingsButton;tree", home: home);
-            string canvas = Between(again, "tree");
+            string again = PlayerDriver.Play("DRM", "wait 1;click settingsButton;tree;click qualityUp;tree", home: home);
+            string canvas = Between(again, "tree", "click qualityUp");
             Assert.Contains("qualityText (0, 0) [Text(\"Low\")]", canvas);
             Assert.Contains("sfxSlider (0, 0) [Slider(value=0.30)]", canvas);
             Assert.Contains("voiceSlider (0, 0) [Slider(value=0.40)]", canvas);
+            Assert.Contains("qualityText (0, 0) [Text(\"Medium\")]", Between(again, "click qualityUp"));
         }
 
         [Fact]
@@ -120,13 +121,14 @@ namespace Game.Tests
         public void NewerVersionPromptsNoTurnsThePromptOffYesOpensTheUpdatePage()
         {
             using Server server = StartServer();
-            string output = PlayerDriver.Play("DRM", Menu + "tree;click no;frames 3;load Interface;wait 0.5;tree;click versionIndicator;click yes;frames 3", webRoot: server.Url);
-            string first = Between(output, "tree", "click no");
+            string home = PlayerDriver.NewHome();
+            string first = Between(PlayerDriver.Play("DRM", Menu + "tree;click no;frames 3", webRoot: server.Url, home: home), "tree", "click no");
             Assert.Contains("versionIndicator (-7, 4)", first);
             Assert.Contains("messageText (0, 0) [Text(\"Dorești să descarci ultima versiune? (Applicația se va închide.)\")]", first);
-            string reloaded = Between(output, "wait 0.5", "click versionIndicator");
-            Assert.Contains("versionIndicator (-7, 4)", reloaded);
-            Assert.DoesNotContain("MessageBox (", reloaded);
+            string output = PlayerDriver.Play("DRM", "wait 1;tree;click versionIndicator;click yes;frames 3", webRoot: server.Url, home: home);
+            string second = Between(output, "tree", "click versionIndicator");
+            Assert.Contains("versionIndicator (-7, 4)", second);
+            Assert.DoesNotContain("MessageBox (", second);
             int at = PlayerDriver.After(output, "> click yes");
             at = PlayerDriver.After(output, "[url] https://publisher.example/soft.php?id=EDU-C1", at);
             PlayerDriver.After(output, "[quit]", at);

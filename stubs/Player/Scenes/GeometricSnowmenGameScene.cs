@@ -25,7 +25,7 @@ namespace Player.Scenes
                 ("_badEffect", Effect("EfectGresit", prefabs)),
                 ("_clickableShapes", new[] { Sprite("squareShape", null, 2, -3.5f, 3), circleShape }),
                 ("_squares", new[] { Sprite("square", null, 3, 0, 2, false), Sprite("square", null, 3, 2, 2, false) }),
-                ("_circles", new[] { Sprite("circle", null, -3, 2, 2, false), Sprite("circle", null, -3, 0, 2, false) }));
+                ("_circles", new[] { Sprite("circle", null, -3, 0, 2, false), Sprite("circle", null, -3, 2, 2, false) }));
         }
 
         private static GameObject[] Hidden(params GameObject[] objects)

@@ -7,7 +7,8 @@ namespace SelbeRio.Interface.Navigation
 {
     /// <summary>
     /// Loads scenes and keeps track of the current and the pending one; lives on its own
-    /// DontDestroyOnLoad object. Its first creation also starts the version check.
+    /// DontDestroyOnLoad object. Its first creation also starts the version check and counts as
+    /// loading until the check answers, so the menu opens with the result known.
     /// </summary>
     public class Navigator : MonoBehaviour
     {
@@ -29,7 +30,9 @@ namespace SelbeRio.Interface.Navigation
                 instance = go.AddComponent<Navigator>();
                 instance.currentScene = SceneManager.GetActiveScene().name;
                 VersionCheck.updateURL = ProductConfig.getInstance().UPDATE_URL;
-                new VersionCheck(new System.Version(Application.version), ProductConfig.getInstance().VERSION_FILE_NAME, instance);
+                instance.isLoading = true;
+                VersionCheck check = new VersionCheck(new System.Version(Application.version), ProductConfig.getInstance().VERSION_FILE_NAME, instance);
+                check.VersionCheckComplete += state => instance.isLoading = false;
             }
             return instance;
         }
