@@ -91,6 +91,7 @@ namespace Games
             if (_collected >= _toCollect)
             {
                 _canSpawn = false;
+                CancelInvoke();
 
                 if (_collectCoroutine == null)
                 {

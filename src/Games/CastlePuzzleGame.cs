@@ -94,6 +94,9 @@ namespace Games
             int rg = 0, rb = 0;
             do
             {
+                Destroy(_goodTarget);
+                Destroy(_badTarget);
+                _shapeSequenceMap.Clear();
                 rg = randomRoadElements.getRandom();
                 rb = randomRoadElements.getRandom();
 
@@ -189,6 +192,7 @@ namespace Games
                 render.gameObject.AddComponent<EDUGrayscale>();
             }
 
+            HandleShapeExitEvent(target);
             Instantiate(_badEffect, target.transform.position, transform.rotation);
             this._badSound.Play();
             Debug.Log("BAD!");

@@ -106,6 +106,7 @@ namespace Games
                     Destroy(item.gameObject);
                 }
             }
+            _shapeSequenceList.Clear();
             _shapeSequenceMap = new Dictionary<GameObject, GameObject>();
         }
 
@@ -137,6 +138,7 @@ namespace Games
 
                     Instantiate(_badEffect, target.transform.position, transform.rotation);
                     target.AddComponent<EDUGrayscale>();
+                    _shapeSequenceMap[target].SetActive(false);
                     Debug.Log("BAD!");
                 }
             }

@@ -132,6 +132,7 @@ namespace Games
                     _badSound.Play();
                     Instantiate(_badEffect, target.transform.position, Quaternion.identity);
                     target.AddComponent<EDUGrayscale>();
+                    HandleClotheExitEvent(target);
                 }
             }
             else if(type == MouseEventType.OVER)

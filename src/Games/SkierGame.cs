@@ -54,6 +54,7 @@ namespace Games
 
         private void HandleFinish()
         {
+            CancelInvoke();
             _sManager.StopAll();
             var goodEffect = Instantiate(_goodEffect, _skierController.transform.position, Quaternion.identity);
             goodEffect.ParticleSystemDone += EffectDone;

@@ -54,23 +54,25 @@ namespace Game.Tests
         public void CastlePuzzleGame()
         {
             string[] s = PlayToEnd("c1cap1_4", "wait 1;click Bad Target;tree;click Bad Target;click Good Target;wait 1.5;" +
-                "click Good Target;wait 1.5;click Good Target;wait 1.5;click Good Target;wait 1.5");
+                "click Good Target;wait 1.5;tree;click Good Target;wait 1.5;click Good Target;wait 1.5");
             Assert.Contains(Bad, s[2]);
             Assert.Contains("EDUGrayscale", Line(s[3].Substring(s[3].IndexOf("Bad Target")), "cerc"));
             Assert.DoesNotContain("[audio]", s[4]);
             Assert.Contains(Good, s[5]);
+            Assert.Equal(s[9].IndexOf("Good Target ("), s[9].LastIndexOf("Good Target ("));
         }
 
         [Fact]
         public void HalfPuzzleGame()
         {
-            string[] s = PlayToEnd("c1cap1_5", "wait 1;hover 0_mar(Clone);click 0_para(Clone);tree;click 0_para(Clone);click 0_mar(Clone);wait 2.5;" +
+            string[] s = PlayToEnd("c1cap1_5", "wait 1;hover 0_mar(Clone);tree;click 0_para(Clone);tree;click 0_para(Clone);click 0_mar(Clone);wait 2.5;" +
                 "click 0_casa(Clone);wait 2.5;click 1_para(Clone);wait 2.5");
-            Assert.Contains(Bad, s[3]);
-            Assert.Contains("EDUGrayscale", Line(s[4], "0_para(Clone)"));
-            Assert.Contains("sprite=contur0", Line(s[4], "0_para(Clone)(Clone)"));
-            Assert.DoesNotContain("[audio]", s[5]);
-            Assert.Contains(Good, s[6]);
+            Assert.Contains("sprite=contur0", Line(s[3], "0_mar(Clone)(Clone)"));
+            Assert.Contains(Bad, s[4]);
+            Assert.Contains("EDUGrayscale", Line(s[5], "0_para(Clone)"));
+            Assert.Equal("", Line(s[5], "0_para(Clone)(Clone)"));
+            Assert.DoesNotContain("[audio]", s[6]);
+            Assert.Contains(Good, s[7]);
         }
 
         [Fact]

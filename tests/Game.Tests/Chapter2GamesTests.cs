@@ -83,7 +83,7 @@ namespace Game.Tests
         public void BrownieGiftCollectGame()
         {
             string[] s = PlayToEnd("c1cap2_6", "wait 1;key UpArrow;click LaneMiddle;key DownArrow;wait 3;key UpArrow;wait 0.5;tree;" +
-                "click LaneMiddle;wait 6;tree;wait 11.3;tree;wait 1");
+                "click LaneMiddle;wait 6;tree;wait 9.6;tree;wait 1");
             Assert.Contains("[log] [Brownie] Brownie hit!", s[5]);
             Assert.Contains("[scene] c1cap2_6", s[5]);
             Assert.StartsWith("Brownie (-6, 3.5)", Line(s[8], "Brownie"));

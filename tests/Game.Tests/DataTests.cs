@@ -149,6 +149,7 @@ namespace Game.Tests
             scores.setScore("cap1game3", 7);
             scores.setScore("cap1game1", 5);
             scores.setScore("cap2game1", 9);
+            scores.setScore("cap10game2", 4);
             Assert.Equal(8f, scores.getScore("cap1game3"));
             Assert.Equal(0f, scores.getScore("cap1game2"));
             Assert.Equal(new float[] { 5, 0, 8, 0, 0 }, scores.getScoresForCap(1, 5));

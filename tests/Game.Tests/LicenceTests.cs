@@ -145,7 +145,9 @@ namespace Game.Tests
             string line = File.ReadAllLines(Received)[0];
             Assert.Matches("^[A-Za-z0-9%]+;[0-9a-fA-F]{64}$", line);
             Assert.DoesNotContain("licence test entry", line);
-            Assert.Contains("licence test entry", new Crypto().DRMDecrypt(Uri.UnescapeDataString(line.Split(';')[0])));
+            string sent = new Crypto().DRMDecrypt(Uri.UnescapeDataString(line.Split(';')[0]));
+            Assert.Contains("licence test entry", sent);
+            Assert.Contains("\"productID\":\"" + ProductConfig.getInstance().PRODUCT_ID + "\"", sent);
         }
 
         [Fact]
@@ -167,6 +169,20 @@ namespace Game.Tests
             Assert.Equal(VersionCheckState.NEWER_ON_SERVER, Check("1.0.0", file));
             Assert.Equal(VersionCheckState.OK, Check("1.1.0", file));
             Assert.Equal(VersionCheckState.ERROR, Check("1.0.0", "missing_version.txt"));
+
+            string root = Directory.CreateDirectory(Path.Combine(home, "www", "VERSIONS")).Parent.FullName;
+            File.WriteAllText(Path.Combine(root, "VERSIONS", "bad_version.txt"), "1.x beta");
+            server.Dispose();
+            Boot(true, root);
+            Assert.Equal(VersionCheckState.ERROR, Check("1.0.0", "bad_version.txt"));
+
+            string url = ProductConfig.getInstance().UPDATE_URL;
+            ProductConfig.getInstance().UPDATE_URL = "UNDEFINED";
+            VersionCheck unset = new VersionCheck(new Version("1.1.0"), file, new GameObject("check").AddComponent<Host>());
+            bool done = Until(() => unset.IsDone, 2);
+            ProductConfig.getInstance().UPDATE_URL = url;
+            Assert.True(done);
+            Assert.Equal(VersionCheckState.ERROR, VersionCheck.State);
         }
 
         private static VersionCheckState? Check(string version, string file)

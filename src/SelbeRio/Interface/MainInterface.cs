@@ -56,6 +56,11 @@ namespace SelbeRio.Interface
             buyButton.GetOrAddComponent<MouseEventSystem>().MouseEvent += showBuyBox;
         }
 
+        void OnDestroy()
+        {
+            settings.SettingsChanged -= settingsChange;
+        }
+
         private void noSecurityMessageBoxAnswer(MessageBox.MessageBoxButton pressed)
         {
             Application.Quit();

@@ -54,10 +54,8 @@ namespace SelbeRio.Interface
                 gameObject.GetOrAddComponent<EventTrigger>().triggers.Add(enterEvent);
                 gameObject.GetOrAddComponent<EventTrigger>().triggers.Add(exitEvent);
 
-                // Indexes 0 and 1 point to the entries added above only if the EventTrigger had no
-                // entries before.
-                gameObject.GetOrAddComponent<EventTrigger>().triggers[0].callback.AddListener(mouseEnter);
-                gameObject.GetOrAddComponent<EventTrigger>().triggers[1].callback.AddListener(mouseExit);
+                enterCallback.AddListener(mouseEnter);
+                exitCallback.AddListener(mouseExit);
             }
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for the engine's scene file of c1cap1_4: nine roads (a start tile and three shape tiles each) and three spots, one above the other, for the offered tiles.
+// Stand-in for the engine's scene file of c1cap1_4: nine roads (a start tile and three shape tiles each, the first and last of the same shape) and three spots, one above the other, for the offered tiles.
 using Games;
 using SelbeRio.Visual;
 using UnityEngine;
@@ -22,7 +22,7 @@ namespace Player.Scenes
                     ObjectSequence tile = Obj(e == 0 ? "start" : "dala" + e, roads[r].transform, -4.5f + 3 * e, 0).AddComponent<ObjectSequence>();
                     foreach (string kind in new[] { "patrat", "cerc", "triunghi" })
                         Sprite(kind, tile.transform, 0, 0, 1, false);
-                    tile.setCurrentChildIndex((e + r) % 3);
+                    tile.setCurrentChildIndex((e % 2 + r) % 3);
                 }
             }
             Transform[] spots = { Obj("Loc0", null, 0, 0.5f).transform, Obj("Loc1", null, 0, -1.5f).transform, Obj("Loc2", null, 0, -3.5f).transform };

@@ -132,7 +132,7 @@ namespace SelbeRio.Common.Logging
 
         private IEnumerator CheckCanSend()
         {
-            var www = UnityWebRequest.Get("https://logging.example/uploads/LOGGER");
+            using var www = UnityWebRequest.Get("https://logging.example/uploads/LOGGER");
             CertHandlerManager.ApplyCertHandler(www);
             yield return www.SendWebRequest();
 

@@ -136,7 +136,7 @@ namespace SelbeRio.Interface.Scorekeeping {
 		/// <param name="cap">Cap.</param>
 		/// <param name="expected">Sets the expected size of the returned array. Excess slots will be filled with 0s (ZEROS).</param>
 		public float[] getScoresForCap(int cap, int expected){
-			return getScoresStartingWith("cap" + cap,expected);
+			return getScoresStartingWith("cap" + cap + "game",expected);
 		}
 
 		/// <summary>

@@ -100,6 +100,7 @@ namespace SelbeRio.Interface.Standalone {
 			if (VersionCheckComplete != null) {
 				VersionCheckComplete (State);
 			}
+			IsDone = true;
 		}
 		#endregion
 
@@ -130,7 +131,7 @@ namespace SelbeRio.Interface.Standalone {
 				// error.
 				if (request.responseCode == 200) {
 					string text = request.downloadHandler.text;
-					if (string.IsNullOrEmpty (text)) {
+					if (string.IsNullOrEmpty (text) || !System.Version.TryParse (text.Trim (), out _)) {
 						currentState = VersionCheckState.ERROR;
 					} else {
 						// The body is trimmed and parsed as a System.Version, so a trailing
@@ -148,6 +149,7 @@ namespace SelbeRio.Interface.Standalone {
 				} else {
 					hasError = true;
 				}
+				request.Dispose ();
 			} else {
 				hasError = true;
 			}

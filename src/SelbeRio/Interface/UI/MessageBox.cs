@@ -103,7 +103,7 @@ namespace SelbeRio.Interface.UI {
 			currentTime--;
 			textField.text = currentMessage.Replace(TIMER_MARKER, currentTime.ToString());
 			// When the countdown runs out it counts as pressing NO.
-			if(currentTime == 0){
+			if(currentTime <= 0){
 				dispatchPressed (MessageBoxButton.NO);
 			}
 		}
