@@ -131,12 +131,11 @@ namespace SelbeRio.Interface.Standalone {
 				// error.
 				if (request.responseCode == 200) {
 					string text = request.downloadHandler.text;
-					if (string.IsNullOrEmpty (text) || !System.Version.TryParse (text.Trim (), out _)) {
+					// The body is trimmed and parsed as a System.Version, so a trailing newline in
+					// the file is harmless.
+					if (string.IsNullOrEmpty (text) || !System.Version.TryParse (text.Trim (), out System.Version vers)) {
 						currentState = VersionCheckState.ERROR;
 					} else {
-						// The body is trimmed and parsed as a System.Version, so a trailing
-						// newline in the file is harmless.
-						System.Version vers = new System.Version (text.Trim ());
 						// Only a strictly higher server version triggers the update state. Local
 						// 1.2.0 against server 1.2 gives OK, because 1.2 compares lower than
 						// 1.2.0.
