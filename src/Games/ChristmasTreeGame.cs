@@ -72,8 +72,7 @@ namespace Games
 
                 _decorationsMap.Add(go, CreateOverlay(go.transform));
 
-                var event_system = go.AddComponent<MouseEventSystem>();
-                event_system.MouseEvent += new GenericMouseEvent<GameObject>.MouseDelegate(HandleDecorationMouseEvents);
+                go.AddComponent<MouseEventSystem>().MouseEvent += HandleDecorationMouseEvents;
             }
 
             _canClick = true;
@@ -141,7 +140,7 @@ namespace Games
                 _treeSets[_decorationSetIndex].CurrentChild.GetComponent<SpriteRenderer>().DOFade(1, 2).From(0);
                 _goodSound.Play();
                 ParticleSystemCleaner eff = Instantiate(_goodEffect, _plasmaTreeTransform.position, Quaternion.identity);
-                eff.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(EffectDone);
+                eff.ParticleSystemDone += EffectDone;
             }
             else if (type == MouseEventType.OVER)
             {

@@ -69,7 +69,7 @@ namespace Games
         private SoundClip _goodSound;
         private SoundClip _badSound;
 
-        private int _flag;
+        private int _headSpritesSet;
 
         private void Start()
         {                                 
@@ -127,9 +127,9 @@ namespace Games
             HandleClotheExitEvent(_clickableShapes[0]);
             HandleClotheExitEvent(_clickableShapes[1]);                 
 
-            if (_elementIndex >= 3 && _flag == 0)
+            if (_elementIndex >= 3 && _headSpritesSet == 0)
             {
-                _flag = 1;
+                _headSpritesSet = 1;
                 for (int i = 0; i < _clickableShapes.Length; i++)
                 {
                     GameObject cshape = _clickableShapes[i];

@@ -67,8 +67,7 @@ namespace Games
 
                 goat.setCurrentChildIndex(i == 0 ? goatChildIndex : goatShapeRandom.getRandom());
 
-                goat.gameObject.AddComponent<SequenceMouseEvent>().MouseEvent +=
-                    new GenericMouseEvent<ObjectSequence>.MouseDelegate(GoatClick);
+                goat.gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += GoatClick;
                 _goatMap.Add(goat, goat.CurrentChildIndex);
 
                 float posX = _goatSequencePrefabs[i].transform.position.x;
@@ -160,7 +159,7 @@ namespace Games
                 .OnComplete(() =>
                 {
                     ParticleSystemCleaner eff = Instantiate(_goodEffect, target.transform.position, transform.rotation);
-                    eff.ParticleSystemDone += new ParticleSystemEvent.ParticlySystemDoneDelegate(EffectComplete);
+                    eff.ParticleSystemDone += EffectComplete;
 
                     var others = _goatMap.Keys.Where(goat => goat != target);
 

@@ -40,7 +40,7 @@ namespace Games
             _soundManager = SoundManager.getInstance();
             _goodSound = _soundManager.addSound(_goodFXClip, "SFX");
             _badSound = _soundManager.addSound(_badFXClip, "SFX");
-            _puzzleObjectRandom = new Randomizer((UnityEngine.Object[])_puzzleObjectSequencePrefab.children);
+            _puzzleObjectRandom = new Randomizer(_puzzleObjectSequencePrefab.children);
             PutQ();
             MouseEventProccessor.Instance.captureMouseMouveEvents = true;
         }
@@ -57,14 +57,14 @@ namespace Games
             goodPieceName = _missignPuzzlePiece.name;
             _missignPuzzlePiece.SetActive(false);
             var pieces = new List<GameObject> { _missignPuzzlePiece };
-            var _allChilds = _puzzleObject.GetComponentsInChildren<SpriteRenderer>(true);
-            var extraPiecesRandomizer = new Randomizer(_allChilds);
+            var allChilds = _puzzleObject.GetComponentsInChildren<SpriteRenderer>(true);
+            var extraPiecesRandomizer = new Randomizer(allChilds);
             for(var i = 0; i < 2;)
             {
                 var index = extraPiecesRandomizer.getRandom();
-                if(_allChilds[index].gameObject != _missignPuzzlePiece)
+                if(allChilds[index].gameObject != _missignPuzzlePiece)
                 {
-                    pieces.Add(_allChilds[index].gameObject);
+                    pieces.Add(allChilds[index].gameObject);
                     ++i;
                 }
             }
@@ -114,7 +114,7 @@ namespace Games
             if(type == MouseEventType.CLICK)
             {
                 target.GetComponent<MouseEventSystem>().MouseEvent -= HandlePuzzlePieceMouseEvent;
-                if ((target).name.Split('(')[0].Equals(goodPieceName))
+                if (target.name.Split('(')[0].Equals(goodPieceName))
                 {
                     Debug.Log("GOOD!");
                     var renderer = target.GetComponent<SpriteRenderer>();
@@ -180,13 +180,13 @@ namespace Games
 
         private GameObject CreateOverlay(Transform target)
         {
-            var clothesTransform = Instantiate(target, target);
-            clothesTransform.transform.localPosition = Vector3.zero;
-            var spriteRenderer = clothesTransform.GetComponent<SpriteRenderer>();
+            var overlay = Instantiate(target, target);
+            overlay.transform.localPosition = Vector3.zero;
+            var spriteRenderer = overlay.GetComponent<SpriteRenderer>();
 
-            Debug.Log("target.name: " + (target).name);
+            Debug.Log("target.name: " + target.name);
 
-            var targetNameSplited = (target).name.Split('_');
+            var targetNameSplited = target.name.Split('_');
 
             Debug.Log("targetNameSplited[0]: " + targetNameSplited[0]);
 
@@ -195,10 +195,10 @@ namespace Games
             spriteRenderer.sprite = mouseOverlays[targetNameSplitedInt];
 
             spriteRenderer.sortingOrder = 1;
-            Destroy(clothesTransform.GetComponent<Collider2D>());
+            Destroy(overlay.GetComponent<Collider2D>());
 
-            clothesTransform.gameObject.SetActive(false);
-            return clothesTransform.gameObject;
+            overlay.gameObject.SetActive(false);
+            return overlay.gameObject;
         }
     }
 }

@@ -90,7 +90,7 @@ namespace Games
                 piece.setCurrentChildIndex(randomLast);
                 
                 float xOriginalPos = piece.transform.position.x;
-                piece.transform.DOMoveX(xOriginalPos, 0.5f).From(13).SetEase(Ease.OutExpo).SetDelay((float)i * 0.1f);
+                piece.transform.DOMoveX(xOriginalPos, 0.5f).From(13).SetEase(Ease.OutExpo).SetDelay(i * 0.1f);
                 
                 ObjectSequence childSequence = piece.CurrentChild.GetComponent<ObjectSequence>();
                 childSequence.setCurrentChildIndex(_puzzlePieceRandomnes.getRandom());

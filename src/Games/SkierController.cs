@@ -59,16 +59,15 @@ namespace Games
                 _snowEffect.SetActive(false);
 
                 var delta = 25f;
-                var p3 = new Vector3((transform.position.x - delta), transform.position.y + 2.2f);
-                _lastCheckpointPosition = p3;
+                _lastCheckpointPosition = new Vector3(transform.position.x - delta, transform.position.y + 2.2f);
 
                 if(other.transform.parent.TryGetComponent<ObjectSequence>(out var obstacleSequence))
                 {
                     if(obstacleSequence.CurrentChildIndex == 3)
                     {
                         var obstaclePos = other.transform.position.x;
-                        var deltaObstacle2 = obstaclePos + obstaclePos / 2;
-                        if(this.transform.position.x < deltaObstacle2)
+                        var obstacleThreshold = obstaclePos + obstaclePos / 2;
+                        if(this.transform.position.x < obstacleThreshold)
                         {
                             transform.DOMove(other.transform.position, 0.5f);
                         }
@@ -82,8 +81,7 @@ namespace Games
 
         public void RespawnFromLastCheckpoint()
         {
-            var respawnPos = _lastCheckpointPosition;
-            transform.position = respawnPos;
+            transform.position = _lastCheckpointPosition;
             _detectCollisions = true;
 
             isFell = false;
@@ -104,9 +102,7 @@ namespace Games
                 return;
             }
 
-            var _speed = 1f;
-
-            rb.velocity = new Vector2(_speed * moveSpeed, rb.velocity.y);
+            rb.velocity = new Vector2(moveSpeed, rb.velocity.y);
 
             if(Input.GetKeyDown(KeyCode.Space) || Input.GetMouseButtonDown(0))
             {

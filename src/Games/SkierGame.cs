@@ -100,17 +100,17 @@ namespace Games
 
             if (_spawnObstacles != null)
             {
-                foreach (var spawnObstacles in _spawnObstacles)
+                foreach (var obstacle in _spawnObstacles)
                 {
-                    if (spawnObstacles != null)
+                    if (obstacle != null)
                     {
-                        var distance = Vector3.Distance(spawnObstacles.position,
+                        var distance = Vector3.Distance(obstacle.position,
                                             _skierController.transform.position);
 
-                        if (spawnObstacles.position.x < _skierController.transform.position.x &&
+                        if (obstacle.position.x < _skierController.transform.position.x &&
                         distance > 10)
                         {
-                            Destroy(spawnObstacles.gameObject);
+                            Destroy(obstacle.gameObject);
                         }
                     }
                 }
