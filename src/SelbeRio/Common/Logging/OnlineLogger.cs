@@ -171,7 +171,7 @@ namespace SelbeRio.Common.Logging
         {
             if (!CanSend) yield return null;
 
-            LogData[] _unsent = null;
+            LogData[] batch = null;
 
             // The queue is copied and cleared under the lock, so logging can continue while the
             // batch is in flight.
@@ -179,15 +179,15 @@ namespace SelbeRio.Common.Logging
             {
                 if (Unsent.Count > 0)
                 {
-                    _unsent = Unsent.ToArray();
+                    batch = Unsent.ToArray();
                     Unsent.Clear();
                 }
             }
 
-            if (_unsent != null && _unsent.Length > 0)
+            if (batch != null && batch.Length > 0)
             {
                 // Package and encrypt the data
-                var package = JsonUtility.ToJson(new LogDataContainer(_unsent));
+                var package = JsonUtility.ToJson(new LogDataContainer(batch));
 
                 package = Crypto.DRMEncrypt(package);
                 
@@ -195,7 +195,7 @@ namespace SelbeRio.Common.Logging
 
                 // Payload is the URL-escaped ciphertext, a semicolon, then the signature. Escaping
                 // means any semicolon inside the ciphertext cannot be mistaken for the separator.
-                var payload = $"{Uri.EscapeDataString(package)}{";"}{signature}";
+                var payload = $"{Uri.EscapeDataString(package)};{signature}";
 
                 using (var request = new UnityWebRequest("https://api.logging.example/Logging/WriteLog", "POST"))
                 {
@@ -257,7 +257,7 @@ namespace SelbeRio.Common.Logging
             {
                 Debug.LogWarning(message);
             }
-            else if ((int)level < (int)LogLevel.WARNING)
+            else if (level < LogLevel.WARNING)
             {
                 Debug.LogError(message);
             }

@@ -37,7 +37,7 @@ namespace SelbeRio.Interface.Data
 				saveFile[SettingsType.GGS_AUTO_LOGIN.ToString()].AsBool = true;
 				saveFile[SettingsType.OWNS_FULL_VERSION.ToString()].AsBool = false;
 				saveFile[SettingsType.USED_KEY.ToString()].AsBool = false;
-				saveFile[SettingsType.VERSION.ToString()].AsInt = 8;
+				saveFile[SettingsType.VERSION.ToString()].AsInt = SETTINGS_FILE_VERSION;
 				saveFile[SettingsType.PROMPT_FOR_UPDATE.ToString()].AsBool = true;
 				saveFile[SettingsType.ACCEPTED_PRIVACY_POLICY.ToString()].AsBool = false;
 				saveFile[SettingsType.OFFLINE_VIDEO.ToString()].AsBool = false;
@@ -45,7 +45,7 @@ namespace SelbeRio.Interface.Data
 				saveFile.Flush();
 			}
 
-			if (saveFile[SettingsType.VERSION.ToString()].AsInt < 8)
+			if (saveFile[SettingsType.VERSION.ToString()].AsInt < SETTINGS_FILE_VERSION)
 			{
 				updateSaveFile();
 			}
@@ -296,7 +296,7 @@ namespace SelbeRio.Interface.Data
 			{
 				saveFile[SettingsType.ACCEPTED_PRIVACY_POLICY.ToString()].AsBool = false;
 			}
-			saveFile[SettingsType.VERSION.ToString()].AsInt = 8;
+			saveFile[SettingsType.VERSION.ToString()].AsInt = SETTINGS_FILE_VERSION;
 			saveFile.Flush();
 
 			Debug.Log("Performed SaveFileUpdate");
