@@ -91,17 +91,17 @@ namespace Games
                 Destroy(_badTarget);
             }
 
-            int rg = 0, rb = 0;
+            int goodIndex = 0, badIndex = 0;
             do
             {
                 Destroy(_goodTarget);
                 Destroy(_badTarget);
                 _shapeSequenceMap.Clear();
-                rg = randomRoadElements.getRandom();
-                rb = randomRoadElements.getRandom();
+                goodIndex = randomRoadElements.getRandom();
+                badIndex = randomRoadElements.getRandom();
 
-                _goodTarget = InitializeTarget(_roadElements[rg].gameObject, _elements[randomElements.getRandom()].transform.position, true);
-                _badTarget = InitializeTarget(_roadElements[rb].gameObject, _elements[randomElements.getRandom()].transform.position, false);
+                _goodTarget = InitializeTarget(_roadElements[goodIndex].gameObject, _elements[randomElements.getRandom()].transform.position, true);
+                _badTarget = InitializeTarget(_roadElements[badIndex].gameObject, _elements[randomElements.getRandom()].transform.position, false);
 
 
             } while (_goodTarget.GetComponent<ObjectSequence>().CurrentChildIndex == _badTarget.GetComponent<ObjectSequence>().CurrentChildIndex);
@@ -113,7 +113,7 @@ namespace Games
             _goodTarget.AddComponent<MouseEventSystem>().MouseEvent += HandleShapeEvent;
             _badTarget.AddComponent<MouseEventSystem>().MouseEvent += HandleShapeEvent;
 
-            _roadElements[rg].gameObject.SetActive(false);
+            _roadElements[goodIndex].gameObject.SetActive(false);
 
             _canClick = true;
         }
